@@ -140,9 +140,11 @@ namespace Tuffy
 		{
 			if(nlp.GetLevelWidth() <= 0) {
 				nlp.ShowError("Enter a valid width.");
+				return;
 			}
 			if(nlp.GetLevelHeight() <= 0) {
 				nlp.ShowError("Enter a valid height.");
+				return;
 			}
 			if(nlp.GetLevelName().Length == 0) {
 				nlp.ShowError("Enter a name for the level.");

@@ -34,9 +34,9 @@ namespace Tuffy
                     MusicSystem.Instance.MuteMusic();
                 }
 
-                if (!optionsData.sfxOn)
+                if (!optionsData.sfxOn && !AudioManager.IsMuted())
                 {
-                    // This toggles rather than sets, so it relies on sound being on at startup.
+                    // ToggleSound flips, so it is called only while the effects are still on.
                     AudioManager.ToggleSound();
                 }
             }
@@ -105,6 +105,8 @@ namespace Tuffy
                     this.scene = new GameScene(VariablesToFiddleWith.permanentLvlPath);
 
                     Director.Instance.ReplaceScene(this.scene);
+                    foreach (Enemy e in TuffLevel.Instance.Enemies)
+                        e.WakeUp();
                     // Update is unscheduled after ReplaceScene so the scene is not built twice.
                     UnscheduleUpdate();
                     return;
@@ -113,6 +115,11 @@ namespace Tuffy
             else if (Input2.GamePad0.Start.Press)
             {
                 this.BeginLoading();
+            }
+            else if (Input2.GamePad0.Select.Press)
+            {
+                UnscheduleUpdate();
+                Director.Instance.ReplaceScene(new LevelEditScene(Game.Instance.currentLevelEditPath));
             }
         }
 	}
