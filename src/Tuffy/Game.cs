@@ -10,6 +10,7 @@ using Sce.PlayStation.HighLevel.UI;
 using Sce.PlayStation.HighLevel.GameEngine2D;
 using Sce.PlayStation.HighLevel.GameEngine2D.Base;
 using ZalvoDor;
+using Scene = Sce.PlayStation.HighLevel.GameEngine2D.Scene;
 
 namespace Tuffy
 {

@@ -7,6 +7,7 @@ using Sce.PlayStation.HighLevel.GameEngine2D;
 using Sce.PlayStation.HighLevel.GameEngine2D.Base;
 using Sce.PlayStation.HighLevel.UI;
 using Sce.PlayStation.HighLevel.Physics2D;
+using Label = Sce.PlayStation.HighLevel.UI.Label;
 
 namespace Tuffy
 {

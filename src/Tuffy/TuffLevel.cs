@@ -6,6 +6,7 @@ using Sce.PlayStation.HighLevel.GameEngine2D;
 using Sce.PlayStation.HighLevel.GameEngine2D.Base;
 using Sce.PlayStation.HighLevel.UI;
 using ZalvoDor;
+using Scene = Sce.PlayStation.HighLevel.GameEngine2D.Scene;
 
 namespace Tuffy
 {

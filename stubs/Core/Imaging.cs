@@ -1,0 +1,42 @@
+// Stand-in for the PlayStation Mobile SDK: the fonts and rectangles of Sce.PlayStation.Core.Imaging.
+namespace Sce.PlayStation.Core.Imaging
+{
+	public enum FontAlias
+	{
+		System
+	}
+
+	public enum FontStyle
+	{
+		Regular,
+		Bold
+	}
+
+	public class Font
+	{
+		public readonly int Size;
+		public readonly FontStyle Style;
+
+		public Font(FontAlias alias, int size, FontStyle style)
+		{
+			Size = size;
+			Style = style;
+		}
+	}
+
+	public struct ImageRect
+	{
+		public int X;
+		public int Y;
+		public int Width;
+		public int Height;
+
+		public ImageRect(int x, int y, int width, int height)
+		{
+			X = x;
+			Y = y;
+			Width = width;
+			Height = height;
+		}
+	}
+}
