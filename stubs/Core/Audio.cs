@@ -6,7 +6,7 @@ using Sce.PlayStation.StandIn;
 
 namespace Sce.PlayStation.Core.Audio
 {
-	public class Sound : IDisposable
+	public class Sound
 	{
 		readonly string name;
 
@@ -20,13 +20,9 @@ namespace Sce.PlayStation.Core.Audio
 		{
 			return new SoundPlayer(name);
 		}
-
-		public void Dispose()
-		{
-		}
 	}
 
-	public class SoundPlayer : IDisposable
+	public class SoundPlayer
 	{
 		readonly string name;
 
@@ -38,10 +34,6 @@ namespace Sce.PlayStation.Core.Audio
 		public void Play()
 		{
 			Device.Print("[sound] " + name);
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 

@@ -20,7 +20,6 @@ namespace Sce.PlayStation.Core.Graphics
 
 	public enum TextureFilterMode
 	{
-		Nearest,
 		Linear
 	}
 

@@ -14,13 +14,8 @@ namespace Sce.PlayStation.Core.Imaging
 
 	public class Font
 	{
-		public readonly int Size;
-		public readonly FontStyle Style;
-
 		public Font(FontAlias alias, int size, FontStyle style)
 		{
-			Size = size;
-			Style = style;
 		}
 	}
 
