@@ -180,7 +180,7 @@ namespace Tuffy
 			}
 			
 			deathFlash = ResourceManager.GetSprite("deathflash.png", 1, 1);
-			deathFlash.Quad.S = new Vector2(960.0f, 544.0f);
+			deathFlash.Quad.S = tuffCam.Camera.CalcBounds().Size;
 			deathFlash.Visible = false;
 			background.AddChild(deathFlash);
 			
