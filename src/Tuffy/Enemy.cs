@@ -230,7 +230,7 @@ namespace Tuffy
             foreach (var thisCollider in theColliders)
             {
                 LevelBlock thisBlock = thisCollider.gameObject.GetComponent<LevelBlock>();
-                if (!thisBlock.sticker) //there is geometry below the Nit space
+                if (thisBlock != null && !thisBlock.sticker) //there is geometry below the Nit space
                     return false;
             }
             return true;
