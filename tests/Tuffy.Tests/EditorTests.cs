@@ -34,6 +34,14 @@ namespace Tuffy.Tests
 			Assert.Equal("saved", TuffLevel.Instance.levelName);
 			Assert.Equal(4, TuffLevel.Instance.Collectibles.Count);
 			Assert.False(TuffLevel.Instance.Tuffy.enabled);
+			
+			// Played from the editor, back to the menu as the victory's Start does: Select reopens it.
+			GameRun.Frames("tap 60 440\nwait 5\n");
+			Sce.PlayStation.HighLevel.GameEngine2D.Director.Instance.ReplaceScene(new MainMenuScene());
+			string reopened = GameRun.Frames("wait 5\nhold Select 1\nwait 2\nshow\n");
+			Assert.Contains("[scene] LevelEditScene", reopened);
+			Assert.Contains("label 1x1 a", reopened);
+			Assert.Equal("saved", TuffLevel.Instance.levelName);
 		}
 		
 		[Fact]
