@@ -138,6 +138,8 @@ namespace Tuffy.Tests
 			string paused = GameRun.Frames("hold Start 1\nwait 5\nshow\n");
 			Assert.Contains("[ui] StatsScene", paused);
 			Assert.Contains("[music] dogtune.mp3 pause", paused);
+			Assert.Contains("label Fastest clear time:", paused);
+			Assert.Contains("label Tuffy # " + DataManager.GetDeathCount(), paused);
 			float x = Corgi.GetPosition.X;
 			GameRun.Frames("wait 20\n");
 			Assert.Equal(x, Corgi.GetPosition.X);
