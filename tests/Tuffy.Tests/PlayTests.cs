@@ -169,5 +169,24 @@ namespace Tuffy.Tests
 			
 			Assert.Contains("[scene] MainMenuScene", GameRun.Frames("hold Start 1\nwait 5\n"));
 		}
+		
+		[Fact]
+		public void AllTheBonesAtTheGoalLeadToTheEndingImagesBeforeTheVictoryScene()
+		{
+			string bones = "";
+			for (int i = 0; i < 108; i++)
+			{
+				bones += Collectible(2, 2);
+			}
+			GameRun.PlayLevel(GameRun.Level(2, 3, GameRun.Platform(1, 1, 3, 1, Block, "G=\"1\" D=\"0\" S=\"0\" St=\"0\"") + bones));
+			Assert.Contains("label I see you've brought all 108 bones.", GameRun.Frames("wait 30\nhold Cross 1\nwait 15\nhold Cross 1\nwait 15\nshow\n"));
+			GameRun.Frames("hold Cross 1\nwait 15\nhold Cross 1\nwait 15\nhold Cross 1\nwait 15\n");
+			string ending = GameRun.Frames("wait 100\n");
+			Assert.Contains("[ui] EndingScene1", ending);
+			Assert.Contains("[sound] screamcrush.wav", ending);
+			string victory = GameRun.Frames("wait 200\nhold Cross 1\nwait 5\nshow\n");
+			Assert.Contains("label Bones collected: 108 / 108", victory);
+			Assert.Equal(108u, DataManager.LoadStats().mostBones);
+		}
 	}
 }
