@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Xml;
 using Sce.PlayStation.Core;
@@ -33,7 +32,8 @@ namespace Tuffy
 		public List<Enemy> Enemies = new List<Enemy>();
 		public List<Collectible> Collectibles = new List<Collectible>();
 		
-		public TuffNode background, action, tuffyLayer, foreground;
+		private TuffNode background, action, tuffyLayer;
+		public TuffNode foreground;
 		public TheCorgi Tuffy;
 		public TuffCam tuffCam;
 		public TuffyUI.GameOverlay overlay;
