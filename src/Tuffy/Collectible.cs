@@ -159,8 +159,9 @@ namespace Tuffy
 		public void Reset()
 		{
 			sprite.Visible = true;
-			// Bubble visibility is left to the next collection cycle; the state machine restarts
-			// the sparkle.
+			// The burst is hidden, in case the reset comes while it shows; the state machine
+			// restarts the sparkle.
+			bubbleSprite.Visible = false;
 			collectibleState = CollectibleStates.startUncollected;
 		}
 	}

@@ -20,6 +20,9 @@ namespace Tuffy
 		
 		private Label tuffyNumLabel;
 		
+		private Font timeFont;
+		private FontMap timeFontMap;
+		
 		private XmlDocument levelDoc;
 		
 		public XmlDocument LevelDoc
@@ -37,8 +40,8 @@ namespace Tuffy
 			tuffyIcon = ResourceManager.GetSprite("newsTuff/tuffy.png", 1, 1);
 			tuffyIcon.Position = new Vector2(300f,200f);
 			
-			Font timeFont = new Font(FontAlias.System, 72, FontStyle.Bold);
-			FontMap timeFontMap = new FontMap(timeFont, 512);
+			timeFont = new Font(FontAlias.System, 72, FontStyle.Bold);
+			timeFontMap = new FontMap(timeFont, 512);
 			// Read once at construction, so the count must be incremented before this scene is
 			// created.
 			string pWutz = "# " + DataManager.GetDeathCount();
@@ -62,6 +65,9 @@ namespace Tuffy
 		{
 			base.OnExit();
 			UnscheduleUpdate();
+			// The scene is not entered again, so its font and glyph map are released here.
+			timeFontMap.Dispose();
+			timeFont.Dispose();
 		}
 
 		public override void Update(float dt) {

@@ -103,10 +103,14 @@ namespace Tuffy
         {
             base.OnExit();
             UnscheduleUpdate();
+            Cleanup();
+            // A GameScene built before this one exits already holds Instance, the objects and
+            // TuffLevel.Instance, so only the scene that is still the Instance clears them.
+            if (Instance != this)
+                return;
             // Clearing Instance keeps a scene that has exited from being reached through the
             // static field.
             Instance = null;
-            Cleanup();
             GameObject.KillAllObjects();
             GameObject.CycleTheDead();
             TuffLevel.Instance = null;

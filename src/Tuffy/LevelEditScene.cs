@@ -403,7 +403,6 @@ namespace Tuffy
 							// steps are needed so it no longer draws, collides or gets saved.
 							TuffLevel.Instance.RemovePlatformComplete(currentCollectible.Collider);
 							loadedLevel.Collectibles.RemoveAt(i);
-							i--;
 							Console.WriteLine("erased collectible");
 						}
 					}
@@ -771,12 +770,17 @@ namespace Tuffy
 				RemoveChild(action, true);
 			}
 			
+			if (tuffyLayer != null) {
+				RemoveChild(tuffyLayer, true);
+			}
+			
 			if (foreground != null) {
 				RemoveChild(foreground, true);
 			}
 			
 			StreamReader streamReader = new StreamReader (lvlPath);
 			string text = streamReader.ReadToEnd ();
+			streamReader.Close ();
 			XmlDocument xdmain = new XmlDocument();
 			xdmain.LoadXml(text);
 			XmlElement root = xdmain.DocumentElement;
@@ -817,9 +821,6 @@ namespace Tuffy
 
 			MusicSystem.Instance.StopAll();
 			loadPanel.Visible = false;
-			// The reader is closed only after the XML is parsed. If parsing throws, it is not
-			// closed.
-			streamReader.Close ();
 			
 			objectPlacementPanel = new Panel();
 			uiScene.RootWidget.AddChildLast(objectPlacementPanel);

@@ -71,7 +71,7 @@ namespace Tuffy
 		public Vector2 StandPoint () {
 			// The rider sits just below the top surface, 0.1 in, so ground checks keep touching
 			// the platform.
-			return new Vector2(pointTwo.X - pointOne.X, Collider.Height()-0.1f) + gameObject.Position;
+			return new Vector2(0, Collider.Height()-0.1f) + gameObject.Position;
 		}
 		
 		public override void Land (TheCorgi corgi)

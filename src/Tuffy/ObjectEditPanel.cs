@@ -172,6 +172,7 @@ namespace Tuffy
             pieceIndexDisplay.PivotType = PivotType.BottomRight;
             pieceIndexDisplay.SetPosition(Width, Height - nextObject.Height);
 
+            AddChildLast(title);
             AddChildLast(category);
             AddChildLast(goalCheck);
             AddChildLast(verticalCheck);

@@ -64,9 +64,9 @@ namespace Tuffy
 					float blockSize = VariablesToFiddleWith.blockSize;
 					MIVEFENSpriteTile thing = ResourceManager.GetSprite (singleBlockPlatformTexture, 1, 1, false);
 					thing.Quad.S = new Vector2 (blockSize * textureBlocksWide, blockSize * textureBlocksTall);
-					// Tiles are offset by a single block per step, not by the texture size, so
-					// textures larger than one block overlap.
-					thing.Position = new Vector2 (q * blockSize, i * blockSize);
+					// Tiles step by the texture size, so a texture larger than one block tiles
+					// without overlap.
+					thing.Position = new Vector2 (q * blockSize * textureBlocksWide, i * blockSize * textureBlocksTall);
 					go.AddChild (thing);
 				}
 			}
@@ -146,7 +146,8 @@ namespace Tuffy
 			collider.PointOne = pointOne;
 			collider.PointTwo = pointTwo;
 			Collider basicCollider = lol.GetComponent<Collider>();
-			LevelBlock basicLevelBlock = lol.AddComponent<LevelBlock>();
+			LevelBlock basicLevelBlock = levelBlock;
+			basicLevelBlock.FrictionCoefficient = friction;
 			basicLevelBlock.textureName = platformTexture;
 			basicLevelBlock.usesLevelTileset = usesLevelTileset;
 			basicLevelBlock.WallJumpable = false;

@@ -82,7 +82,7 @@ namespace Tuffy
 			
 			// The count is checked before adding, so a leaf holding 4 takes a fifth and only
 			// splits on the next insert.
-			if(objectList.Count <= QUADTREE_MAX_ELEMENTS || bounds.Width < QUADTREE_MIN_WIDTH)
+			if(quads == null && (objectList.Count <= QUADTREE_MAX_ELEMENTS || bounds.Width < QUADTREE_MIN_WIDTH))
 			{
 				if(!objectList.Contains(newCollider))
 					objectList.Add(newCollider);

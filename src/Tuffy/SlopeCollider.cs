@@ -69,7 +69,7 @@ namespace Tuffy
 		public Vector2 PointOnSlope(float x){
 			float slope = pointOne.X - pointTwo.X;
 			float smallerX = pointOne.X + gameObject.Position.X;
-			float smallerY = Math.Min (pointOne.Y, pointTwo.Y) + gameObject.Position.Y;
+			float smallerY = gameObject.Position.Y;
 			
 			// Fraction across the slope: with points 0 and 96 apart in X, x at 48 past the start
 			// gives 0.5.

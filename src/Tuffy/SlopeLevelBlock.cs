@@ -47,7 +47,7 @@ namespace Tuffy
 		
 		public Vector2 NormalVector(){
 			Vector2 slopeVector = SlopeVector();
-			return new Vector2(slopeVector.Y, slopeVector.X);
+			return new Vector2(-slopeVector.Y, slopeVector.X);
 		}
 		
 		public Vector2 SlopeVector(){

@@ -138,12 +138,12 @@ namespace Tuffy
 			// On the ground the Y lock refreshes when the player rises more than 70 above centre
 			// or drops below the lock, applying any stored fall lead once.
 			if(checkForLand.OnGround){
-				yLocked = true;
 				if(target.Position.Y - camera.Center.Y > 70f || Target.Position.Y < yLockValue || !yLocked) {
 					yLockValue = Target.Position.Y;
 					yLockValue += yOffset;
 					yOffset = 0;
 				}
+				yLocked = true;
 			} else if(FMath.Abs(Target.Position.Y - Camera.Center.Y) > 200f) {
 				yLocked = false;
 				
@@ -421,8 +421,7 @@ namespace Tuffy
 					newTargetCenter.X = targetCenter.X + (outerBounds.left - leftEdge);
 				}
 				else if (rightEdge > outerBounds.right) {
-					// The sign in this difference is the reverse of the left-edge case.
-					newTargetCenter.X = targetCenter.X - (outerBounds.right - rightEdge);
+					newTargetCenter.X = targetCenter.X + (outerBounds.right - rightEdge);
 				}
 			}
 			
@@ -437,7 +436,7 @@ namespace Tuffy
 					newTargetCenter.Y = targetCenter.Y + (outerBounds.bottom - bottomEdge);
 				}
 				else if (topEdge > outerBounds.top) {
-					newTargetCenter.Y = targetCenter.Y - (outerBounds.top - topEdge);
+					newTargetCenter.Y = targetCenter.Y + (outerBounds.top - topEdge);
 				}
 			}
 			
@@ -453,7 +452,7 @@ namespace Tuffy
 		}
 		
 		public bool IsFalling() {
-			return (checkForLand.OnGround && checkForLand.Velocity.Y < 0);
+			return (!checkForLand.OnGround && checkForLand.Velocity.Y < 0);
 		}
 		
 		private Vector2 PositionRelativeToCamera(Vector2 position) {

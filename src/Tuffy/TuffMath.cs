@@ -30,18 +30,17 @@ namespace Tuffy
         }
 
         /// <summary>
-        /// Steps by 180, not 360, so the result keeps the range but not always the direction: 270
-        /// becomes 90.
+        /// Steps by 360, so the result keeps the direction within -180 to 180: 270 becomes -90.
         /// </summary>
         public static float WrapDegree180(float deg)
         {
             while (deg > 180)
             {
-                deg -= 180f;
+                deg -= 360f;
             }
             while (deg < -180)
             {
-                deg += 180f;
+                deg += 360f;
             }
             return deg;
         }
@@ -109,7 +108,13 @@ namespace Tuffy
             float d = (p2.Y + p3.Y) / 2 - (c * (p2.X + p3.X) / 2);
             // Intersection of y = a x + b and y = c x + d.
             float centerX = (d - b) / (a - c);
-            float centerY = a * centerX + b;
+            // A horizontal segment has an upright bisector through its midpoint, so its slope is
+            // not used.
+            if (p1.Y == p2.Y)
+                centerX = (p1.X + p2.X) / 2;
+            if (p2.Y == p3.Y)
+                centerX = (p2.X + p3.X) / 2;
+            float centerY = (p1.Y == p2.Y) ? c * centerX + d : a * centerX + b;
             Vector2 center = new Vector2(centerX, centerY);
             float centerRadius = center.Distance(p1);
             return new TuffCircle(center, centerRadius);

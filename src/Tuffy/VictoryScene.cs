@@ -15,12 +15,15 @@ namespace Tuffy
 		private Label bonesLabel;		
 		private Label topScoreLabel;
 		
+		private Font timeFont;
+		private FontMap timeFontMap;
+		
 		private XmlDocument levelDoc;
 		
 		public VictoryScene(float completionTime, uint bonesCollected, XmlDocument doc) 
 		{
-			Font timeFont = new Font(FontAlias.System, 72, FontStyle.Bold);
-			FontMap timeFontMap = new FontMap(timeFont, 512);
+			timeFont = new Font(FontAlias.System, 72, FontStyle.Bold);
+			timeFontMap = new FontMap(timeFont, 512);
 			string timeString = "time: " + completionTime.ToString();
 			string bonesString = "bonz: " + bonesCollected.ToString();
 			
@@ -60,6 +63,9 @@ namespace Tuffy
 		{
 			base.OnExit();
 			UnscheduleUpdate();
+			// The scene is not entered again, so its font and glyph map are released here.
+			timeFontMap.Dispose();
+			timeFont.Dispose();
 		}
 
 		public override void Update(float dt) {

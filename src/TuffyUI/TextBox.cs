@@ -53,7 +53,7 @@ namespace TuffyUI
 				this.SetSize(200.000000f, 854.000000f);
 				this.Anchors = Anchors.None;
 				this.TextLabel.SetPosition(6.000000f, 4.000000f);
-				this.TextLabel.SetSize(214.000000f, 36.000000f);
+				this.TextLabel.SetSize(188.000000f, 36.000000f);
 				this.TextLabel.Anchors = Anchors.None;
 				this.TextLabel.Visible = true;
 				break;

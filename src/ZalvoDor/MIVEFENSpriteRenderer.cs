@@ -28,10 +28,9 @@ namespace ZalvoDor
 		const int MAX_VERTICES = MAX_SPRITES * 4;
 		const int MAX_VERTEX_FLOATS = 3 * MAX_VERTICES;
 		/// <summary>
-		/// Six indices are written per quad but only four per sprite are allocated, so the index
-		/// array fills before the vertex array does.
+		/// Six indices are written per quad, two triangles over its four vertices.
 		/// </summary>
-		const int MAX_INDICES = MAX_SPRITES * 4;
+		const int MAX_INDICES = MAX_SPRITES * 6;
 		const int MAX_COLOR_FLOATS = 4 * MAX_VERTICES;
 		const int MAX_UV_FLOATS = 2 * MAX_VERTICES;
 		private ushort[] indices = new ushort[MAX_INDICES];
@@ -255,7 +254,7 @@ namespace ZalvoDor
 		/// </summary>
 		public void DrawScene(Scene scene)
 		{
-			DrawNode (scene, null, scene.Position);
+			DrawNode (scene, null, Vector2.Zero);
 		}
 
 		public void DrawNode(Node node, Sce.PlayStation.HighLevel.GameEngine2D.Base.TextureInfo info, Vector2 position)

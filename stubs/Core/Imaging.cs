@@ -17,6 +17,10 @@ namespace Sce.PlayStation.Core.Imaging
 		public Font(FontAlias alias, int size, FontStyle style)
 		{
 		}
+
+		public void Dispose()
+		{
+		}
 	}
 
 	public struct ImageRect

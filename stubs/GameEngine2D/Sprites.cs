@@ -111,6 +111,10 @@ namespace Sce.PlayStation.HighLevel.GameEngine2D
 		public FontMap(Font font, int charsetSize)
 		{
 		}
+
+		public void Dispose()
+		{
+		}
 	}
 
 	public class Label : Node
