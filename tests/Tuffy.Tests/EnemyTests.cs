@@ -93,5 +93,15 @@ namespace Tuffy.Tests
 			Assert.InRange(maxY, 144 + 48, 144 + 48 + overshoot);
 			Assert.InRange(backY, 144 - overshoot, 144);
 		}
+		
+		[Fact]
+		public void AMovingBlockSetsItsRiderOnItsTopWhereverItsEndsAre()
+		{
+			GameRun.PlayLevel(LevelPieces.Level(2.4f, 1, CorgiPen));
+			GameObject block = PlatformFactory.MakeMovingPlatform(new Sce.PlayStation.Core.Vector2(480, 200), new Sce.PlayStation.Core.Vector2(880, 200), new Sce.PlayStation.Core.Vector2(96, 24), 2, "movingblock.png");
+			block.GetComponent<MovingBlock>().Land(TuffLevel.Instance.Tuffy);
+			Assert.Equal(480, TuffLevel.Instance.Tuffy.GetPosition.X);
+			Assert.Equal(224 - 0.1f, TuffLevel.Instance.Tuffy.GetPosition.Y, 3);
+		}
 	}
 }

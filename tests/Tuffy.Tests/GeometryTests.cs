@@ -109,6 +109,50 @@ namespace Tuffy.Tests
 			Assert.Empty(AtPoint(tree, 85, 15));
 			Assert.Empty(AtPoint(tree, 50, 50));
 			Assert.Empty(Overlapping(tree, Box(45, 55, 45, 55)));
+			
+			// Down to four after more removals, the split root still hands a new box to its quarters.
+			for (int i = 0; i < 5; i++)
+			{
+				tree.RemoveCollider(boxes[i]);
+			}
+			Collider late = Box(30, 35, 30, 35);
+			tree.InsertCollider(late);
+			Assert.Equal(new List<Collider> { late }, AtPoint(tree, 32, 32));
+		}
+		
+		[Fact]
+		public void ACircleThroughAHorizontalSideAndAnAngleWrappedPastAHalfTurnKeepTheirPlace()
+		{
+			// Right triangles with their horizontal side first, then last: the centre is midway
+			// along the long side.
+			foreach (TuffCircle circle in new[] {
+				TuffMath.CircleFromThreePoints(new Vector2(0, 0), new Vector2(2, 0), new Vector2(0, 2)),
+				TuffMath.CircleFromThreePoints(new Vector2(0, 0), new Vector2(0, 2), new Vector2(2, 2)) })
+			{
+				Assert.Equal(1, circle.Center.X, 4);
+				Assert.Equal(1, circle.Center.Y, 4);
+				Assert.Equal(System.Math.Sqrt(2), circle.Radius, 4);
+			}
+			Assert.Equal(-90, TuffMath.WrapDegree180(270));
+			Assert.Equal(90, TuffMath.WrapDegree180(-270));
+		}
+		
+		[Fact]
+		public void BlocksTileTheirTextureSideBySideAndASlopeGivesItsHeightAndItsNormal()
+		{
+			// Four blocks by two with a two-block texture take two tiles, the second 96 along.
+			GameObject wide = PlatformFactory.MakeBlockedPlatform(0, 0, 4, 2, "tilesets/grass/block1x1A.png", false, 2, 2, true, 1);
+			Assert.Equal(2, wide.Children.Count);
+			Assert.Equal(new Vector2(96, 0), wide.Children[1].Position);
+			
+			// A slope from (0, 16) to (96, 64) placed at (100, 50) is 40 above it halfway along.
+			GameObject slope = PlatformFactory.MakeSlopedPlatform(new Vector2(100, 50), new Vector2(0, 16), new Vector2(96, 64), "tilesets/grass/block1x1A.png", false, "slope", 1);
+			Assert.Equal(new Vector2(148, 90), slope.GetComponent<SlopeCollider>().PointOnSlope(148));
+			// Its normal is square to it and points up, away from the ground under it.
+			SlopeLevelBlock block = slope.GetComponent<SlopeLevelBlock>();
+			Vector2 normal = block.NormalVector(), along = block.SlopeVector();
+			Assert.Equal(0, normal.X * along.X + normal.Y * along.Y);
+			Assert.True(normal.Y > 0);
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using Sce.PlayStation.Core;
 using Sce.PlayStation.HighLevel.UI;
 using Xunit;
 
@@ -187,6 +188,55 @@ namespace Tuffy.Tests
 			string victory = GameRun.Frames("wait 200\nhold Cross 1\nwait 5\nshow\n");
 			Assert.Contains("label Bones collected: 108 / 108", victory);
 			Assert.Equal(108u, DataManager.LoadStats().mostBones);
+		}
+		
+		[Fact]
+		public void AGameSceneBuiltToReplaceTheRunningOneKeepsItsOwnLevel()
+		{
+			string level = GameRun.Level(2, 1, "");
+			GameRun.PlayLevel(level);
+			System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+			doc.LoadXml(level);
+			GameScene next = new GameScene(doc);
+			Sce.PlayStation.HighLevel.GameEngine2D.Director.Instance.ReplaceScene(next);
+			GameRun.Frames("wait 20\n");
+			Assert.Same(next, GameScene.Instance);
+			Assert.True(Corgi.GetPosition.X > 2 * 48);
+		}
+		
+		[Fact]
+		public void SevenHundredPiecesInViewAreAllDrawnInOneFrame()
+		{
+			string stickers = "";
+			for (int i = 0; i < 700; i++)
+			{
+				stickers += LevelPieces.Sticker(i % 20, 1 + i / 20 % 10);
+			}
+			GameRun.PlayLevel(GameRun.Level(2, 1, stickers));
+			GameRun.Frames("wait 2\n");
+			Assert.True(Corgi.GetPosition.X > 2 * 48);
+		}
+		
+		[Fact]
+		public void TheCameraTellsAFallAndKeepsAProposedViewInsideTheLevel()
+		{
+			GameRun.PlayLevel(GameRun.Level(2, 6, ""));
+			TuffCam cam = TuffLevel.Instance.tuffCam;
+			GameRun.Frames("wait 10\n");
+			Assert.True(cam.IsFalling());
+			GameRun.Frames("wait 90\n");
+			Assert.True(Corgi.OnGround);
+			Assert.False(cam.IsFalling());
+			
+			// Past the top right corner the view is brought back to it, and past the bottom left to that.
+			Vector2 half = cam.Camera.CalcBounds().Size / 2;
+			TuffLevel level = TuffLevel.Instance;
+			Vector2 topRight = cam.BoundCenter(new Vector2(level.Right, level.Ceiling));
+			Vector2 bottomLeft = cam.BoundCenter(new Vector2(level.Left, level.Floor));
+			Assert.Equal(level.Right - half.X, topRight.X, 2);
+			Assert.Equal(level.Ceiling - half.Y, topRight.Y, 2);
+			Assert.Equal(level.Left + half.X, bottomLeft.X, 2);
+			Assert.Equal(level.Floor + half.Y, bottomLeft.Y, 2);
 		}
 	}
 }
