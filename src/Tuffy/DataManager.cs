@@ -55,7 +55,7 @@ namespace Tuffy
 					{
 						BinaryFormatter bFormatter = new BinaryFormatter();
 						bFormatter.Binder = new SaveDataBinder();
-						obj  = (Object)bFormatter.Deserialize(stream);
+						obj  = bFormatter.Deserialize(stream);
 					}
 					catch (SerializationException ex)
 					{
@@ -82,9 +82,7 @@ namespace Tuffy
 		public static OptionsSaveData LoadOptions()
 		{
 			// Returns null when no options file can be read, so callers must handle null.
-			OptionsSaveData options = (OptionsSaveData)DeserializeObject(optionsFilepath);
-			
-			return options;
+			return (OptionsSaveData)DeserializeObject(optionsFilepath);
 		}
 		
 		public static void SaveStats(ProfileSaveData profile)
@@ -183,9 +181,7 @@ namespace Tuffy
 		
 		public static uint GetDeathCount()
 		{
-			DeathCountData dcount = LoadDeathCount();
-			
-			return dcount.tuffiesExpired;
+			return LoadDeathCount().tuffiesExpired;
 		}
 	}
 	

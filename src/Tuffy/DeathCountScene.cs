@@ -20,8 +20,8 @@ namespace Tuffy
 		
 		private Label tuffyNumLabel;
 		
-		private Font timeFont;
-		private FontMap timeFontMap;
+		private Font countFont;
+		private FontMap countFontMap;
 		
 		private XmlDocument levelDoc;
 		
@@ -40,12 +40,11 @@ namespace Tuffy
 			tuffyIcon = ResourceManager.GetSprite("newsTuff/tuffy.png", 1, 1);
 			tuffyIcon.Position = new Vector2(300f,200f);
 			
-			timeFont = new Font(FontAlias.System, 72, FontStyle.Bold);
-			timeFontMap = new FontMap(timeFont, 512);
+			countFont = new Font(FontAlias.System, 72, FontStyle.Bold);
+			countFontMap = new FontMap(countFont, 512);
 			// Read once at construction, so the count must be incremented before this scene is
 			// created.
-			string pWutz = "# " + DataManager.GetDeathCount();
-			tuffyNumLabel = new Label(pWutz, timeFontMap);
+			tuffyNumLabel = new Label("# " + DataManager.GetDeathCount(), countFontMap);
 			tuffyNumLabel.Position = new Vector2(500f,200f);
 			
 			Camera.SetViewFromViewport();
@@ -66,8 +65,8 @@ namespace Tuffy
 			base.OnExit();
 			UnscheduleUpdate();
 			// The scene is not entered again, so its font and glyph map are released here.
-			timeFontMap.Dispose();
-			timeFont.Dispose();
+			countFontMap.Dispose();
+			countFont.Dispose();
 		}
 
 		public override void Update(float dt) {

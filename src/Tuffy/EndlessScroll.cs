@@ -48,30 +48,30 @@ namespace Tuffy
             // spriteOne jumps to spriteTwo.X + 512.
             if (scrollOne < -width)
             {
-                Sce.PlayStation.Core.Vector2 v = this.spriteOne.Position;
-                v.X = this.spriteTwo.Position.X + width;
-                this.spriteOne.Position = v;
+                Sce.PlayStation.Core.Vector2 position = this.spriteOne.Position;
+                position.X = this.spriteTwo.Position.X + width;
+                this.spriteOne.Position = position;
             }
             else if (scrollOne > width)
             {
-                Sce.PlayStation.Core.Vector2 v2 = this.spriteOne.Position;
-                v2.X = this.spriteTwo.Position.X - width;
-                this.spriteOne.Position = v2;
+                Sce.PlayStation.Core.Vector2 position = this.spriteOne.Position;
+                position.X = this.spriteTwo.Position.X - width;
+                this.spriteOne.Position = position;
             }
             if (scrollTwo < -width)
             {
-                Sce.PlayStation.Core.Vector2 v3 = this.spriteTwo.Position;
-                v3.X = this.spriteOne.Position.X + width;
-                this.spriteTwo.Position = v3;
+                Sce.PlayStation.Core.Vector2 position = this.spriteTwo.Position;
+                position.X = this.spriteOne.Position.X + width;
+                this.spriteTwo.Position = position;
                 // At most one sprite is repositioned per direction per frame; a very fast camera
                 // takes several frames to catch up.
                 return;
             }
             if (scrollTwo > width)
             {
-                Sce.PlayStation.Core.Vector2 v4 = this.spriteTwo.Position;
-                v4.X = this.spriteOne.Position.X - width;
-                this.spriteTwo.Position = v4;
+                Sce.PlayStation.Core.Vector2 position = this.spriteTwo.Position;
+                position.X = this.spriteOne.Position.X - width;
+                this.spriteTwo.Position = position;
             }
         }
     }

@@ -14,10 +14,6 @@ namespace Tuffy
     /// </summary>
     public static class EnemyFactory
     {
-        static EnemyFactory()
-        {
-        }
-
         public static GameObject MakeNewEnemy(Vector2 position, Vector2 size, string texture)
         {	
 

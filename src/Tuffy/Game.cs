@@ -82,13 +82,12 @@ namespace Tuffy
 		
 		public void StartSplash()
 		{
-			TransitionSolidFade TransitionScene_scene = new TransitionSolidFade(new SplashScreen());		
-			TransitionScene_scene.PreviousScene = Director.Instance.CurrentScene;
-			TransitionScene_scene.Duration = 0.4f;
-			TransitionScene_scene.Tween = new DTween(Sce.PlayStation.HighLevel.GameEngine2D.Base.Math.Linear);
-			TransitionSolidFade newScene = TransitionScene_scene;
+			TransitionSolidFade transition = new TransitionSolidFade(new SplashScreen());		
+			transition.PreviousScene = Director.Instance.CurrentScene;
+			transition.Duration = 0.4f;
+			transition.Tween = new DTween(Sce.PlayStation.HighLevel.GameEngine2D.Base.Math.Linear);
 			
-			Director.Instance.ReplaceScene(newScene);
+			Director.Instance.ReplaceScene(transition);
 		}
 		
 		/// <summary>
@@ -143,8 +142,7 @@ namespace Tuffy
 			
 			background.AddChild(newLayerObject);
 			
-			ParallaxLayer objLayer = (ParallaxLayer)newLayerObject.AddComponent<ParallaxLayer>();
-			return objLayer;
+			return newLayerObject.AddComponent<ParallaxLayer>();
 		}
 		
 		public ParallaxLayer AddVisualForegroundLayer()
@@ -153,8 +151,7 @@ namespace Tuffy
 			
 			foreground.AddChild(newLayerObject);
 			
-			ParallaxLayer objLayer = (ParallaxLayer)newLayerObject.AddComponent<ParallaxLayer>();
-			return objLayer;
+			return newLayerObject.AddComponent<ParallaxLayer>();
 		}
 		
 		void CreateVisualLayers()

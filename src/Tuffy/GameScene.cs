@@ -144,7 +144,7 @@ namespace Tuffy
             XmlDocument levelDoc = LevelData.GetLevelDoc(levelPath);
 
             // The new level is held only by TuffLevel itself and is not stored here.
-            TuffLevel level = new TuffLevel(background, action, tuffyLayer, foreground, this, cam, levelDoc);
+            new TuffLevel(background, action, tuffyLayer, foreground, this, cam, levelDoc);
         }
 
         public void LoadLevel(XmlDocument levelDoc)
@@ -165,7 +165,7 @@ namespace Tuffy
 
             cam.ConfigureCollider(this.Camera2D);
 
-            TuffLevel level = new TuffLevel(background, action, tuffyLayer, foreground, this, cam, levelDoc);
+            new TuffLevel(background, action, tuffyLayer, foreground, this, cam, levelDoc);
 
         }
 
@@ -187,7 +187,7 @@ namespace Tuffy
 
             cam.ConfigureCollider(this.Camera2D);
 
-            TuffLevel level = new TuffLevel(levelNum, background, action, tuffyLayer, foreground, this, cam);
+            new TuffLevel(levelNum, background, action, tuffyLayer, foreground, this, cam);
 
         }
 
@@ -200,9 +200,7 @@ namespace Tuffy
 
             background.AddChild(layerObj);
 
-            ParallaxLayer layer = layerObj.AddComponent<ParallaxLayer>();
-
-            return layer;
+            return layerObj.AddComponent<ParallaxLayer>();
         }
 
         public ParallaxLayer AddVisualForegroundLayer()
@@ -211,9 +209,7 @@ namespace Tuffy
 
             foreground.AddChild(layerObj);
 
-            ParallaxLayer layer = layerObj.AddComponent<ParallaxLayer>();
-
-            return layer;
+            return layerObj.AddComponent<ParallaxLayer>();
         }
 
         public void FrameUpdate()

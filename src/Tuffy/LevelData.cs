@@ -126,10 +126,10 @@ namespace Tuffy
 
 			foreach(Collider collider in platformList)
 			{
-				LevelBlock b = collider.gameObject.GetComponent<LevelBlock>();
-				if(b != null)
+				LevelBlock block = collider.gameObject.GetComponent<LevelBlock>();
+				if(block != null)
 				{
-					SavePlatform (b, platformsElement);
+					SavePlatform (block, platformsElement);
 				}
 			}
 		}
@@ -160,9 +160,9 @@ namespace Tuffy
 
 			collectiblesElement.Attributes.Append (attribute);
 
-			foreach(Collectible e in TuffLevel.Instance.Collectibles)
+			foreach(Collectible collectible in TuffLevel.Instance.Collectibles)
 			{
-				SaveCollectible (e, collectiblesElement);
+				SaveCollectible (collectible, collectiblesElement);
 			}
 		}
 

@@ -161,13 +161,13 @@ namespace Tuffy
 			tuffyLayer = new TuffNode ();
 			foreground = new TuffNode ();
 			
-			float screenWidth = Game.Instance.graphics.Screen.Width / VariablesToFiddleWith.blockSize;
-			float screenHeight = Game.Instance.graphics.Screen.Height / VariablesToFiddleWith.blockSize;
+			float screenWidthInBlocks = Game.Instance.graphics.Screen.Width / VariablesToFiddleWith.blockSize;
+			float screenHeightInBlocks = Game.Instance.graphics.Screen.Height / VariablesToFiddleWith.blockSize;
 			// Width and height are entered in screens and converted to whole blocks, rounding up.
-			// With a 960-pixel screen and 64-pixel blocks, one screen is 15 blocks wide. A height
-			// of 1 screen gives 544/64 = 8.5, which becomes 9 blocks.
-			int widthInUnitsNoResize = (int)System.Math.Ceiling(nlp.GetLevelWidth() * screenWidth);
-			int heightInUnitsNoResize = (int)System.Math.Ceiling(nlp.GetLevelHeight() * screenHeight);
+			// With a 960-pixel screen and 48-pixel blocks, one screen is 20 blocks wide. A height
+			// of 1 screen gives 544/48 = 11.3, which becomes 12 blocks.
+			int widthInBlocks = (int)System.Math.Ceiling(nlp.GetLevelWidth() * screenWidthInBlocks);
+			int heightInBlocks = (int)System.Math.Ceiling(nlp.GetLevelHeight() * screenHeightInBlocks);
 			
 			// Layers draw in the order they are added, so the background sits behind the action,
 			// the player and the foreground.
@@ -176,7 +176,7 @@ namespace Tuffy
 			AddChild (tuffyLayer);
 			AddChild (foreground);
 			
-			loadedLevel = new TuffLevel(nlp.GetLevelName(), widthInUnitsNoResize, heightInUnitsNoResize, background, action, tuffyLayer, foreground, this, cameraController);
+			loadedLevel = new TuffLevel(nlp.GetLevelName(), widthInBlocks, heightInBlocks, background, action, tuffyLayer, foreground, this, cameraController);
 			// The player object exists inside the editor but stays disabled, so it does not move
 			// or collide while the level is being edited.
 			loadedLevel.Tuffy.enabled = false;
@@ -189,7 +189,7 @@ namespace Tuffy
 			playableArea.Pivot = new Vector2(0.0f, 0.0f);
 			// The quad size is in pixels, so the block counts are multiplied back by the block
 			// size.
-			playableArea.Quad.S = new Vector2(widthInUnitsNoResize*VariablesToFiddleWith.blockSize, heightInUnitsNoResize*VariablesToFiddleWith.blockSize);
+			playableArea.Quad.S = new Vector2(widthInBlocks*VariablesToFiddleWith.blockSize, heightInBlocks*VariablesToFiddleWith.blockSize);
 			playableArea.Color = new Vector4(0.0f, 0.0f, 0.5f, 0.4f);
 			
 			// The panel is already detached from the UI scene, so only this reference was keeping
@@ -239,14 +239,12 @@ namespace Tuffy
 		
 		private Vector2 PositionToBlockAlignedPosition(Vector2 position) 
 		{
-			// The cast truncates toward zero. With a block size of 64, (130, 70) becomes (128,
-			// 64). A negative coordinate such as -10 maps to 0 rather than -64, so cells left of
+			// The cast truncates toward zero. With a block size of 48, (130, 70) becomes (96,
+			// 48). A negative coordinate such as -10 maps to 0 rather than -48, so cells left of
 			// or below the origin share the cell at zero.
-			int alignedX = (int)(position.X / VariablesToFiddleWith.blockSize);
-			int alignedY = (int)(position.Y / VariablesToFiddleWith.blockSize);
-			Vector2 newPosition = new Vector2(alignedX*VariablesToFiddleWith.blockSize, alignedY*VariablesToFiddleWith.blockSize);
-			
-			return newPosition;
+			int column = (int)(position.X / VariablesToFiddleWith.blockSize);
+			int row = (int)(position.Y / VariablesToFiddleWith.blockSize);
+			return new Vector2(column*VariablesToFiddleWith.blockSize, row*VariablesToFiddleWith.blockSize);
 		}
 		
 		private void PlayLevel(object sender, TouchEventArgs e) {
@@ -261,10 +259,10 @@ namespace Tuffy
 			selectedLevelPath = SaveDirectory + loadedLevel.levelName + LevelExtension;
 			// The level is saved first, so the game scene starts from the same XML document that
 			// was just written.
-			XmlDocument xdmain = SaveLevel();
+			XmlDocument levelDoc = SaveLevel();
 			TuffyUI.GameOverlay overlay = new TuffyUI.GameOverlay();
 			UISystem.SetScene(overlay);
-			Director.Instance.ReplaceScene(new GameScene(xdmain));
+			Director.Instance.ReplaceScene(new GameScene(levelDoc));
 			
 			// Enemies are woken only after the scene is replaced, so none of them act while the
 			// editor is still the running scene.
@@ -289,13 +287,12 @@ namespace Tuffy
 			// This is the centre of the 960x544 screen. Taking it away turns the tap into an
 			// offset from the camera centre, so a tap at (960, 0) becomes (480, 272) from
 			// Camera2D.Center.
-			Vector2 cambase = new Vector2(480.0f, 272.0f);
-			Vector2 windowSpaceClickPosAbsNoBuff = new Vector2(clickX, clickY);
+			Vector2 screenCentre = new Vector2(480.0f, 272.0f);
 			
-			Vector2 windowSpaceClickPosAbs = windowSpaceClickPosAbsNoBuff - cambase;
+			Vector2 offsetFromScreenCentre = new Vector2(clickX, clickY) - screenCentre;
 			
 			
-			Vector2 cameraSpaceClickPos = Camera2D.Center + windowSpaceClickPosAbs;
+			Vector2 cameraSpaceClickPos = Camera2D.Center + offsetFromScreenCentre;
 			
 			
 			// Placement snaps to the grid, but the erase checks below use the raw tap point. That
@@ -512,7 +509,7 @@ namespace Tuffy
 				loadedLevel.MakeFlyingEnemy(new Vector2(position.X+16.0f, position.Y), new Vector2(120.0f,104.0f), "newsTuff/catGridBig.png", isVertical, distance);
 				break;
 			case 27:
-				loadedLevel.MakeCollectible(position, new Vector2(76.0f, 80.0f), "newsTuff/collectibone.png");
+				loadedLevel.MakeCollectible(position, new Vector2(Collectible.graphicWidth, Collectible.graphicHeight), "newsTuff/collectibone.png");
 				break;
 			case 28:
 				loadedLevel.Make2x1SpringBlock(position);
@@ -699,36 +696,36 @@ namespace Tuffy
 		private void CreateNewLevelPanel() {
 				
 			createNewLevelPanel = new Panel();
-			Label Text1 = new Label();
-			Text1.Text = "Level Name";
+			Label levelNameLabel = new Label();
+			levelNameLabel.Text = "Level Name";
 			
 			
 			levelNameBox = new EditableText();
 			levelNameBox.SetPosition(0.0f, 25.0f);
 			
-			Label Text2 = new Label();			
+			Label levelWidthLabel = new Label();			
 			
 			levelWidthBox = new EditableText();
 			
-			Text2.Text = "Level Width";
+			levelWidthLabel.Text = "Level Width";
 			
-			Label Text3 = new Label();
-			Text3.Text = "Level Height";
+			Label levelHeightLabel = new Label();
+			levelHeightLabel.Text = "Level Height";
 			
 			levelHeightBox = new EditableText();
 			
-		    Text2.PivotType = PivotType.BottomCenter;
-			Text2.HorizontalAlignment = HorizontalAlignment.Center;
+		    levelWidthLabel.PivotType = PivotType.BottomCenter;
+			levelWidthLabel.HorizontalAlignment = HorizontalAlignment.Center;
 			levelWidthBox.PivotType = PivotType.TopCenter;
 			
-			Text3.PivotType = PivotType.BottomCenter;
-			Text3.HorizontalAlignment = HorizontalAlignment.Center;
+			levelHeightLabel.PivotType = PivotType.BottomCenter;
+			levelHeightLabel.HorizontalAlignment = HorizontalAlignment.Center;
 			levelHeightBox.PivotType = PivotType.TopCenter;
 			
-			Text2.SetPosition(480.0f, 544.0f/2.0f - 40.0f);
+			levelWidthLabel.SetPosition(480.0f, 544.0f/2.0f - 40.0f);
 			levelWidthBox.SetPosition(480.0f, 544.0f/2.0f - 40.0f);
 			
-			Text3.SetPosition(480.0f, 544.0f/2.0f + 50.0f);
+			levelHeightLabel.SetPosition(480.0f, 544.0f/2.0f + 50.0f);
 			levelHeightBox.SetPosition(480.0f, 544.0f/2.0f + 50.0f);
 			
 			finishLevelCreateButton = new Button();
@@ -736,11 +733,11 @@ namespace Tuffy
 			finishLevelCreateButton.PivotType = PivotType.BottomRight;
 			finishLevelCreateButton.SetPosition(960.0f, 544.0f);
 			
-			createNewLevelPanel.AddChildLast(Text1);
+			createNewLevelPanel.AddChildLast(levelNameLabel);
 			createNewLevelPanel.AddChildLast(levelNameBox);
-			createNewLevelPanel.AddChildLast(Text2);
+			createNewLevelPanel.AddChildLast(levelWidthLabel);
 			createNewLevelPanel.AddChildLast(levelWidthBox);
-			createNewLevelPanel.AddChildLast(Text3);
+			createNewLevelPanel.AddChildLast(levelHeightLabel);
 			createNewLevelPanel.AddChildLast(levelHeightBox);
 			createNewLevelPanel.AddChildLast(finishLevelCreateButton);
 			
@@ -781,9 +778,9 @@ namespace Tuffy
 			StreamReader streamReader = new StreamReader (lvlPath);
 			string text = streamReader.ReadToEnd ();
 			streamReader.Close ();
-			XmlDocument xdmain = new XmlDocument();
-			xdmain.LoadXml(text);
-			XmlElement root = xdmain.DocumentElement;
+			XmlDocument levelDoc = new XmlDocument();
+			levelDoc.LoadXml(text);
+			XmlElement root = levelDoc.DocumentElement;
 					
 			background = new TuffNode ();
 			action = new TuffNode ();
@@ -794,8 +791,8 @@ namespace Tuffy
 			AddChild (action);
 			AddChild (tuffyLayer);
 			AddChild (foreground);
-			GameObject cc = new GameObject();
-			TuffCam cameraController = cc.AddComponent<TuffCamDpadMoved>();
+			GameObject cameraObject = new GameObject();
+			TuffCam cameraController = cameraObject.AddComponent<TuffCamDpadMoved>();
 			cameraController.Camera = Camera2D;
 			cameraController.gameObject.Name = "the one camera";
 			// On a quick load, the camera goes back to the position stored on Game.Instance
@@ -803,7 +800,7 @@ namespace Tuffy
 			if(quickLoadPath != null) {
 				cameraController.Camera.Center = Game.Instance.cameraPosition;
 			}
-			loadedLevel = new TuffLevel(background, action, tuffyLayer, foreground, this, cameraController, xdmain);
+			loadedLevel = new TuffLevel(background, action, tuffyLayer, foreground, this, cameraController, levelDoc);
 			// The level name comes from the file name, so "/Documents/a.level" saves back as "a".
 			// A name taken from the XML is replaced.
 			loadedLevel.levelName = Path.GetFileNameWithoutExtension(lvlPath);
@@ -888,8 +885,7 @@ namespace Tuffy
 			// separator fails to parse or reads wrongly.
 			float x = Single.Parse(element.GetAttribute("x"));
 			float y = Single.Parse(element.GetAttribute("y"));
-			Vector2 vec = new Vector2(x, y);
-			return vec;
+			return new Vector2(x, y);
 		}
 
 

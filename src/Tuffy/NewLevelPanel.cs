@@ -115,9 +115,9 @@ namespace Tuffy
 		/// </summary>
 		public int GetLevelHeight()
 		{
-			int i = 0;
-			if(int.TryParse(levelHeightBox.Text, out i)){
-				return i;
+			int height = 0;
+			if(int.TryParse(levelHeightBox.Text, out height)){
+				return height;
 			}
 			levelHeightBox.Text = "Invalid Entry";
 			return 0;
@@ -129,9 +129,9 @@ namespace Tuffy
 		/// </summary>
 		public int GetLevelWidth()
 		{
-			int i = 0;
-			if(int.TryParse(levelWidthBox.Text, out i)){
-				return i;
+			int width = 0;
+			if(int.TryParse(levelWidthBox.Text, out width)){
+				return width;
 			}
 			levelWidthBox.Text = "Invalid Entry";
 			return 0;
@@ -149,9 +149,9 @@ namespace Tuffy
 		/// <summary>
 		/// Handlers add up: calling this twice makes Finish run both handlers.
 		/// </summary>
-		public void SetButtonAction(EventHandler<TouchEventArgs> thing)
+		public void SetButtonAction(EventHandler<TouchEventArgs> handler)
 		{
-			finishLevelCreateButton.ButtonAction += thing;
+			finishLevelCreateButton.ButtonAction += handler;
 		}
 		
 		public void ShowError(string error)

@@ -20,7 +20,7 @@ namespace Tuffy
     {
 
         /// <summary>
-        /// One-based index into pieceNames; must stay inside the range that ClampPieceIndex allows
+        /// One-based index into pieceNames; must stay inside the range that WrapPieceIndex allows
         /// for the selected category.
         /// </summary>
         private int pieceIndex = 1;
@@ -65,7 +65,7 @@ namespace Tuffy
         private Label prevObject;
         private Label nextObject;
 
-        private Label pieceIndexDisplay;
+        private Label pieceNameDisplay;
 
         public ObjectEditPanel()
         {
@@ -102,7 +102,7 @@ namespace Tuffy
             nextObject.TouchEventReceived += NextPiece;
 
 
-            // Arrows sit in the bottom corners; pieceIndexDisplay is placed one arrow height above
+            // Arrows sit in the bottom corners; pieceNameDisplay is placed one arrow height above
             // them.
             prevObject.SetPosition(0, Height );
             nextObject.SetPosition(Width , Height );
@@ -165,12 +165,12 @@ namespace Tuffy
             flightDistanceValue = new Label();
             flightDistanceValue.SetPosition(180, 70);
 
-            pieceIndexDisplay = new Label();
-            pieceIndexDisplay.HorizontalAlignment = HorizontalAlignment.Right;
+            pieceNameDisplay = new Label();
+            pieceNameDisplay.HorizontalAlignment = HorizontalAlignment.Right;
             // pieceIndex starts at 1, so the first name shows before any category is picked.
-            pieceIndexDisplay.Text = pieceNames[pieceIndex - 1];
-            pieceIndexDisplay.PivotType = PivotType.BottomRight;
-            pieceIndexDisplay.SetPosition(Width, Height - nextObject.Height);
+            pieceNameDisplay.Text = pieceNames[pieceIndex - 1];
+            pieceNameDisplay.PivotType = PivotType.BottomRight;
+            pieceNameDisplay.SetPosition(Width, Height - nextObject.Height);
 
             AddChildLast(title);
             AddChildLast(category);
@@ -183,7 +183,7 @@ namespace Tuffy
             AddChildLast(verticalLabel);
             AddChildLast(prevObject);
             AddChildLast(nextObject);
-            AddChildLast(pieceIndexDisplay);
+            AddChildLast(pieceNameDisplay);
 
 			// Runs once so option visibility matches the starting piece; without it every option
 			// would show at first.
@@ -198,21 +198,21 @@ namespace Tuffy
 			// event.
 			if (e.TouchEvents [0].Type != TouchEventType.Up) return;
 			pieceIndex--;
-			ClampPieceIndex ();
+			WrapPieceIndex ();
 			RefreshPanelOptions ();
 		}
 		void NextPiece (object sender, TouchEventArgs e)
 		{
 			if (e.TouchEvents [0].Type != TouchEventType.Up) return;
 			pieceIndex++;
-			ClampPieceIndex ();
+			WrapPieceIndex ();
 			RefreshPanelOptions ();
 		}
 		/// <summary>
 		/// Wraps pieceIndex within the range of the selected category: below min goes to max, above
 		/// max goes to min. Example: category 2 is 5 to 11, so 12 becomes 5 and 4 becomes 11.
 		/// </summary>
-		void ClampPieceIndex ()
+		void WrapPieceIndex ()
 		{
 			int min = 1;
 			// These defaults apply only when no case matches.
@@ -308,7 +308,7 @@ namespace Tuffy
         /// </summary>
         private void RefreshPanelOptions()
         {
-			pieceIndexDisplay.Text = pieceNames[pieceIndex - 1];
+			pieceNameDisplay.Text = pieceNames[pieceIndex - 1];
 
 			// 1 to 23 show only the goal option, 26 shows vertical flight and flight distance, and
 			// the rest show none.
@@ -410,7 +410,7 @@ namespace Tuffy
         private void OnSelectionChanged(object sender, EventArgs e)
         {
 			// Clamp first, so the refresh never reads a name from the old category's index.
-			ClampPieceIndex ();
+			WrapPieceIndex ();
 			RefreshPanelOptions ();
 			
 		}

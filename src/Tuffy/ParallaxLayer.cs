@@ -58,12 +58,10 @@ namespace Tuffy
 			// the camera.
 			cameraController.CameraRange ();
 
-			Vector2 newPos = gameObject.Position;
 			// Position = camera position - range * progress. With a range X of 200 and a progress
 			// of 0.5, the layer sits 100 left of the camera; at progress 0 it is centred on the
 			// camera.
-			newPos = -layerRange * cameraController.ProportionAcrossRange()+ cameraController.gameObject.Position;
-			gameObject.Position = newPos;
+			gameObject.Position = -layerRange * cameraController.ProportionAcrossRange()+ cameraController.gameObject.Position;
 		}
 
 		public TuffNode AddTextureToVisualLayer(Vector2 position, Vector2 size, string texture)

@@ -7,10 +7,6 @@ namespace Tuffy
 {
 	public static class PlatformFactory
 	{
-		static PlatformFactory ()
-		{	
-		}
-
 		/// <summary>
 		/// Grid positions and sizes are in blocks; they are converted to pixels through the block
 		/// size.

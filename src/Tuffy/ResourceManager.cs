@@ -45,17 +45,17 @@ namespace Tuffy
 			// so the animated flag changes nothing yet.
 			if (animated)
 			{
-				MIVEFENSpriteTile miveFenSpriteTile = new MIVEFENSpriteTile(textureInfo);
-				miveFenSpriteTile.Quad.S = new Vector2(textureInfo.Texture.Width, textureInfo.Texture.Height);
-				miveFenSpriteTile.Scale = new Vector2(1f);
+				MIVEFENSpriteTile animatedTile = new MIVEFENSpriteTile(textureInfo);
+				animatedTile.Quad.S = new Vector2(textureInfo.Texture.Width, textureInfo.Texture.Height);
+				animatedTile.Scale = new Vector2(1f);
 				texture2D.SetFilter(DefaultTextureFilterMode);
-				return miveFenSpriteTile;
+				return animatedTile;
 			}
-			MIVEFENSpriteTile miveFenSpriteTile2 = new MIVEFENSpriteTile(textureInfo);
-			miveFenSpriteTile2.Quad.S = new Vector2(textureInfo.Texture.Width, textureInfo.Texture.Height);
-			miveFenSpriteTile2.Scale = new Vector2(1f);
+			MIVEFENSpriteTile tile = new MIVEFENSpriteTile(textureInfo);
+			tile.Quad.S = new Vector2(textureInfo.Texture.Width, textureInfo.Texture.Height);
+			tile.Scale = new Vector2(1f);
 			texture2D.SetFilter(DefaultTextureFilterMode);
-			return miveFenSpriteTile2;
+			return tile;
 		}
 		
 		/// <summary>
@@ -66,10 +66,8 @@ namespace Tuffy
 		{
 			filename = directoryRoot + filename;
 			LoadSprite(filename,tilesWide,tilesHigh);
-			Texture2D texture2D = TextureCache[filename];
 			TextureInfo textureInfo = TextureInfoCache[filename];
-			MIVEFENSpriteList list = new MIVEFENSpriteList(textureInfo);
-			return list;
+			return new MIVEFENSpriteList(textureInfo);
 		}
 	}
 }

@@ -46,9 +46,6 @@ namespace Tuffy
         {
             base.Update(dt);
 
-            // User input
-            var touches = Input2.Touch00;
-
             TickSplash(dt);
         }
 

@@ -13,10 +13,6 @@ namespace Tuffy
 	{
 		private static List<TouchData> cachedTouchData;
 
-		static TouchManager()
-		{
-		}
-
 		public override void Init (GameObject go)
 		{
 			base.Init (go);

@@ -19,7 +19,7 @@ namespace Tuffy
         private bool buttonDown;
         private bool buttonHeld;
 
-        static int x = 0;
+        static int sayHiCount = 0;
 
         public delegate void AButtonAction();
 
@@ -45,17 +45,17 @@ namespace Tuffy
             this.gameObject.ScheduleComponent(this);
         }
 
-        public void SetButtonSize(float x, float y)
+        public void SetButtonSize(float width, float height)
         {
-            debugSprite.Quad.S = new Vector2(x, y);
+            debugSprite.Quad.S = new Vector2(width, height);
             // The touch area spans x from 0 to the width and y from 0 to the height, in the
             // object's local space.
-            touchArea = new TuffRect(0, x, 0, y);
+            touchArea = new TuffRect(0, width, 0, height);
         }
 
         public void SayHi()
         {
-            System.Console.WriteLine("hi" + x++);
+            System.Console.WriteLine("hi" + sayHiCount++);
         }
 
         public override void EarlyUpdate(float t)

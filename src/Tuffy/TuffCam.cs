@@ -81,7 +81,7 @@ namespace Tuffy
 		Vector2 maximumDistanceFromCenter = new Vector2 (200, 200);
 		Vector2 velocityToOffsetCoefficients = new Vector2 (1f/12f, 1f/36f);
 		
-		public TheCorgi checkForLand;
+		public TheCorgi corgi;
 		public bool hasReachedTarget;
 		TuffRect outerBounds;
 		TuffRect innerBounds;
@@ -131,13 +131,12 @@ namespace Tuffy
 		{
 			//Sleeping frames are the worst.
 			if (FrameFreezer.Frozen()) return;
-			// checkForLand, target and camera must all be set before the first update, or these
+			// corgi, target and camera must all be set before the first update, or these
 			// reads throw.
-			Vector2 targetDifference = target.Position - targetPositionLastFrame;
 			
 			// On the ground the Y lock refreshes when the player rises more than 70 above centre
 			// or drops below the lock, applying any stored fall lead once.
-			if(checkForLand.OnGround){
+			if(corgi.OnGround){
 				if(target.Position.Y - camera.Center.Y > 70f || Target.Position.Y < yLockValue || !yLocked) {
 					yLockValue = Target.Position.Y;
 					yLockValue += yOffset;
@@ -150,121 +149,122 @@ namespace Tuffy
 			}
 			// Lead of one sixth of velocity, eased in by 3 percent a frame so the camera does not
 			// jerk on sudden speed changes.
-			Vector2 newOffset = (checkForLand.Velocity) / 6f;
+			Vector2 newOffset = (corgi.Velocity) / 6f;
 			currentOffset = Vector2.Lerp(currentOffset, newOffset, 0.03f);
 			
 			if(!yLocked) {
 				yLockValue = target.Position.Y;
-				if(checkForLand.Velocity.Y < 0) {
+				if(corgi.Velocity.Y < 0) {
 					// Falling at full speed of 1000 gives a lead of 1000 times 150 over 1000, or
 					// 150 in the fall direction.
-					yOffset = checkForLand.Velocity.Y * (VariablesToFiddleWith.cameraFallOffset / VariablesToFiddleWith.playerMaxFallSpeed);
+					yOffset = corgi.Velocity.Y * (VariablesToFiddleWith.cameraFallOffset / VariablesToFiddleWith.playerMaxFallSpeed);
 					yLockValue += yOffset;
 				} else yOffset = 0;
 			}
 			
 			// Fixed Y zones override the follow logic; they are checked in order, so where ranges
 			// overlap the later match wins.
-			if(checkForLand.GetPosition.Y > 3696 && checkForLand.GetPosition.Y < 4224  ) {
+			if(corgi.GetPosition.Y > 3696 && corgi.GetPosition.Y < 4224  ) {
 				yLocked = true;
 				yLockValue = 3816;
 			}
 			
-			if(checkForLand.GetPosition.Y > 4224 && checkForLand.GetPosition.Y <  4752) {
+			if(corgi.GetPosition.Y > 4224 && corgi.GetPosition.Y <  4752) {
 				yLocked = true;
 				yLockValue = 4344;
 			}
 			
-			if(checkForLand.GetPosition.Y > 4752 && checkForLand.GetPosition.Y <  5280) {
+			if(corgi.GetPosition.Y > 4752 && corgi.GetPosition.Y <  5280) {
 				yLocked = true;
 				yLockValue = 4872;
 			}
-			if(checkForLand.GetPosition.Y > 13296 && checkForLand.GetPosition.Y <  13616) {
+			if(corgi.GetPosition.Y > 13296 && corgi.GetPosition.Y <  13616) {
 				yLocked = true;
 				yLockValue = 13416;
 			} //lift
 			
-			if(checkForLand.GetPosition.Y > 17856 && checkForLand.GetPosition.Y < 18332 ) {
+			if(corgi.GetPosition.Y > 17856 && corgi.GetPosition.Y < 18332 ) {
 				yLocked = true;
 				yLockValue = 17976;
 			}
 			
-			if(checkForLand.GetPosition.Y > 18336 && checkForLand.GetPosition.Y < 18816 ) {
+			if(corgi.GetPosition.Y > 18336 && corgi.GetPosition.Y < 18816 ) {
 				yLocked = true;
 				yLockValue = 18456;
 			}
 			
-			if(checkForLand.GetPosition.Y > 5280 && checkForLand.GetPosition.Y < 5480 + 72 ) {
+			if(corgi.GetPosition.Y > 5280 && corgi.GetPosition.Y < 5480 + 72 ) {
 				yLocked = true;
 				yLockValue = 5400;
 			}
 			
-			if(checkForLand.GetPosition.Y > 5808 && checkForLand.GetPosition.Y <  6336 &&
-			  checkForLand.GetPosition.X > 3888 && checkForLand.GetPosition.X < 4752 ) {
+			if(corgi.GetPosition.Y > 5808 && corgi.GetPosition.Y <  6336 &&
+			  corgi.GetPosition.X > 3888 && corgi.GetPosition.X < 4752 ) {
 				yLocked = true;
 				yLockValue = 5808 + 120;
 			}
 			
-			if(checkForLand.GetPosition.Y > 6336 && checkForLand.GetPosition.Y < 6864 &&
-			  checkForLand.GetPosition.X > 3888 && checkForLand.GetPosition.X < 4752 ) {
+			if(corgi.GetPosition.Y > 6336 && corgi.GetPosition.Y < 6864 &&
+			  corgi.GetPosition.X > 3888 && corgi.GetPosition.X < 4752 ) {
 				yLocked = true;
 				yLockValue = 6336 + 120;
 			}
 			
-			if(checkForLand.GetPosition.Y > 6864 && checkForLand.GetPosition.Y < 7392 &&
-			  checkForLand.GetPosition.X > 3888 && checkForLand.GetPosition.X < 4752 ) {
+			if(corgi.GetPosition.Y > 6864 && corgi.GetPosition.Y < 7392 &&
+			  corgi.GetPosition.X > 3888 && corgi.GetPosition.X < 4752 ) {
 				yLocked = true;
 				yLockValue = 6864 + 120;
 			}
 			
-			if(checkForLand.GetPosition.Y > 7392 && checkForLand.GetPosition.Y < 7920 ) {
+			if(corgi.GetPosition.Y > 7392 && corgi.GetPosition.Y < 7920 ) {
 				yLocked = true;
 				yLockValue = 7392 + 120;
 			}
 			
-			if(checkForLand.GetPosition.Y > 7968 && checkForLand.GetPosition.Y < 8208 ) {
+			if(corgi.GetPosition.Y > 7968 && corgi.GetPosition.Y < 8208 ) {
 				yLocked = true;
 				yLockValue = 8040;
 			}
 
-			// X lock zones repeat every 20 tiles of 48 units, centring on tile 10 of each; only
+			float blockSize = VariablesToFiddleWith.blockSize;
+			// X lock zones repeat every 20 tiles of blockSize units, centring on tile 10 of each; only
 			// the first matching zone applies.
-			if(checkForLand.GetPosition.X > 1 * 48 && checkForLand.GetPosition.X < 19 * 48 &&
-			   checkForLand.GetPosition.Y > 110 * 48 && checkForLand.GetPosition.Y < 165 * 48
+			if(corgi.GetPosition.X > 1 * blockSize && corgi.GetPosition.X < 19 * blockSize &&
+			   corgi.GetPosition.Y > 110 * blockSize && corgi.GetPosition.Y < 165 * blockSize
 			   ) {
 				xLocked = true;
-				xLockValue = 10 * 48;
-			} else if(checkForLand.GetPosition.X > 21 * 48 && checkForLand.GetPosition.X < 39 * 48 &&
-			   checkForLand.GetPosition.Y > 110 * 48 && checkForLand.GetPosition.Y < 165 * 48
+				xLockValue = 10 * blockSize;
+			} else if(corgi.GetPosition.X > 21 * blockSize && corgi.GetPosition.X < 39 * blockSize &&
+			   corgi.GetPosition.Y > 110 * blockSize && corgi.GetPosition.Y < 165 * blockSize
 			   ) {
 				xLocked = true;
-				xLockValue = 10 * 48 + 48 * 20;
-			} else if(checkForLand.GetPosition.X > 41 * 48 && checkForLand.GetPosition.X < 59 * 48 &&
-			   checkForLand.GetPosition.Y > 110 * 48 && checkForLand.GetPosition.Y < 165 * 48
+				xLockValue = 10 * blockSize + blockSize * 20;
+			} else if(corgi.GetPosition.X > 41 * blockSize && corgi.GetPosition.X < 59 * blockSize &&
+			   corgi.GetPosition.Y > 110 * blockSize && corgi.GetPosition.Y < 165 * blockSize
 			   ) {
 				xLocked = true;
-				xLockValue = 10 * 48 + 48 * 20 * 2;
-			} else if(checkForLand.GetPosition.X > 61 * 48 && checkForLand.GetPosition.X < 79 * 48 &&
-			   checkForLand.GetPosition.Y > 110 * 48 && checkForLand.GetPosition.Y < 165 * 48
+				xLockValue = 10 * blockSize + blockSize * 20 * 2;
+			} else if(corgi.GetPosition.X > 61 * blockSize && corgi.GetPosition.X < 79 * blockSize &&
+			   corgi.GetPosition.Y > 110 * blockSize && corgi.GetPosition.Y < 165 * blockSize
 			   ) {
 				xLocked = true;
-				xLockValue = 10 * 48 + 48 * 20 * 3;
-			} else if(checkForLand.GetPosition.X > 81 * 48 && checkForLand.GetPosition.X < 99 * 48 &&
-			   checkForLand.GetPosition.Y > 110 * 48 && checkForLand.GetPosition.Y < 165 * 48
+				xLockValue = 10 * blockSize + blockSize * 20 * 3;
+			} else if(corgi.GetPosition.X > 81 * blockSize && corgi.GetPosition.X < 99 * blockSize &&
+			   corgi.GetPosition.Y > 110 * blockSize && corgi.GetPosition.Y < 165 * blockSize
 			   ) {
 				xLocked = true;
-				xLockValue = 10 * 48 + 48 * 20 * 4;
-			} else if(checkForLand.GetPosition.X > 81 * 48 && checkForLand.GetPosition.X < 99 * 48 &&
-			   checkForLand.GetPosition.Y > 277 * 48 && checkForLand.GetPosition.Y < 372 * 48
+				xLockValue = 10 * blockSize + blockSize * 20 * 4;
+			} else if(corgi.GetPosition.X > 81 * blockSize && corgi.GetPosition.X < 99 * blockSize &&
+			   corgi.GetPosition.Y > 277 * blockSize && corgi.GetPosition.Y < 372 * blockSize
 			   ) {
 				xLocked = true;
-				xLockValue = 10 * 48 + 48 * 20 * 4;
+				xLockValue = 10 * blockSize + blockSize * 20 * 4;
 			} else {
 				xLocked = false;
 				
 			}
 			// The ending overrides every zone with a fixed frame on both axes.
-			if(checkForLand.atEnding) {
+			if(corgi.atEnding) {
 				xLocked = true;
 				yLocked = true;
 				xLockValue = 4250;	
@@ -282,8 +282,8 @@ namespace Tuffy
 			// A constant 15 upward is added on top of the eased Y position.
 			camera.Center = new Vector2(newX,newY + 15);
 			
-			newOffset.X = TuffMath.Sign(checkForLand.Velocity.X) * totalOffset.X;
-			newOffset.Y = TuffMath.Sign(checkForLand.Velocity.Y) * totalOffset.Y;
+			newOffset.X = TuffMath.Sign(corgi.Velocity.X) * totalOffset.X;
+			newOffset.Y = TuffMath.Sign(corgi.Velocity.Y) * totalOffset.Y;
 
 			// This offset is replaced a few lines below by the real camera-to-target offset, so
 			// the smoothing here does not carry over.
@@ -452,7 +452,7 @@ namespace Tuffy
 		}
 		
 		public bool IsFalling() {
-			return (!checkForLand.OnGround && checkForLand.Velocity.Y < 0);
+			return (!corgi.OnGround && corgi.Velocity.Y < 0);
 		}
 		
 		private Vector2 PositionRelativeToCamera(Vector2 position) {

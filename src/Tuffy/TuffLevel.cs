@@ -94,7 +94,7 @@ namespace Tuffy
 			
 			foreach (XmlElement collectible in root.GetElementsByTagName("collectible"))
 			{
-				MakeCollectible(LevelData.GetVector2ByName("P", collectible) * blockSize, new Vector2(76.0f, 80.0f), "newsTuff/collectibone.png");
+				MakeCollectible(LevelData.GetVector2ByName("P", collectible) * blockSize, new Vector2(Collectible.graphicWidth, Collectible.graphicHeight), "newsTuff/collectibone.png");
 			}
 			
 			Finish(scene);
@@ -171,7 +171,7 @@ namespace Tuffy
 			corgiObject.ScheduleComponent(Tuffy);
 			
 			tuffCam.Target = corgiObject;
-			tuffCam.checkForLand = Tuffy;
+			tuffCam.corgi = Tuffy;
 			tuffCam.SetBounds(new TuffRect(Left, Right, Floor, Ceiling));
 			// The editor's d-pad camera schedules itself; the follow camera does not.
 			if (tuffCam.gameObject.updatingComponents == null || !tuffCam.gameObject.updatingComponents.Contains(tuffCam))

@@ -8,10 +8,6 @@ namespace Tuffy
 
         public const float Pi = (float)Math.PI;
 
-        static TuffMath()
-        {
-        }
-
         public static float Clamp(float number, float min, float max)
         {
             if (number < min)

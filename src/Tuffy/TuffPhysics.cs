@@ -7,9 +7,5 @@ namespace Tuffy
 		/// Upper bound on a physics time step in seconds.
 		/// </summary>
 		public const float timeStepLimit = 0.05f;
-
-		static TuffPhysics()
-		{
-		}
 	}
 }
