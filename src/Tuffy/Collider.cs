@@ -29,9 +29,6 @@ namespace Tuffy
 		/// </summary>
 		public TuffRect TransformedRectangle{
 			get{
-				TuffRect bound = this.boundingRect;
-				float width = bound.Width;
-				float height = bound.Height;
 				this.transformedRectangle.left = gameObject.Position.X + boundingRect.left;
 				this.transformedRectangle.right = gameObject.Position.X + boundingRect.right;
 				this.transformedRectangle.bottom = gameObject.Position.Y + boundingRect.bottom;
@@ -104,9 +101,9 @@ namespace Tuffy
 		/// <summary>
 		/// Compares world-space boxes, so both owners' positions at the moment of the call count.
 		/// </summary>
-		public bool Overlaps(Collider thisOtherCollider)
+		public bool Overlaps(Collider otherCollider)
 		{
-			return thisOtherCollider.TransformedRectangle.Intersects(this.TransformedRectangle);
+			return otherCollider.TransformedRectangle.Intersects(this.TransformedRectangle);
 		}
 
 		/// <summary>

@@ -90,7 +90,7 @@ namespace Tuffy
 				return;
 
 			// Caps the step at 0.05 s, so a 0.2 s stall advances components by only 0.05 s.
-			t = Math.Min( 0.05f, t );
+			t = Math.Min( TuffPhysics.timeStepLimit, t );
 			// Adding a component to updatingComponents from inside an update would change the list
 			// during this foreach and throw.
 			foreach( var comp in updatingComponents)
@@ -105,7 +105,7 @@ namespace Tuffy
 			if( !enabled )
 				return;
 
-			t = Math.Min( 0.05f, t );
+			t = Math.Min( TuffPhysics.timeStepLimit, t );
 			foreach( var comp in updatingComponents)
 			{
 				if(comp.enabled)
@@ -118,7 +118,7 @@ namespace Tuffy
 			if( !enabled )
 				return;
 
-			t = Math.Min( 0.05f, t );
+			t = Math.Min( TuffPhysics.timeStepLimit, t );
 			foreach( var comp in updatingComponents)
 			{
 				if(comp.enabled)
@@ -141,7 +141,7 @@ namespace Tuffy
 				if( comp is T)
 					return comp as T;
 				
-			return (T)null;
+			return null;
 		}
 		
 		public List<T> GetAllComponentsOfType<T>() where T : Component

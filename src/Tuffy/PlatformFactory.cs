@@ -18,11 +18,11 @@ namespace Tuffy
 		{
 
 			//INIT GENERAL-Y STUFF
-			GameObject lol = new GameObject();
+			GameObject platform = new GameObject();
 			// The object itself is hidden; its child sprites draw the platform.
-			lol.Visible = false;
-			Collider coll = lol.AddComponent<Collider>();
-			LevelBlock levelBlock = lol.AddComponent<LevelBlock>();
+			platform.Visible = false;
+			Collider coll = platform.AddComponent<Collider>();
+			LevelBlock levelBlock = platform.AddComponent<LevelBlock>();
 			levelBlock.textureName = singleBlockTexture;
 			levelBlock.usesLevelTileset = usesLevelTileset;
 			levelBlock.FrictionCoefficient = friction;
@@ -37,13 +37,13 @@ namespace Tuffy
 			coll.SetBoundingRectangle(new TuffRect(0, totalWidthPixels, 0, totalHeightPixels)); //set boundingbox size
 
 			//tile a bunch of sprites to create visual of platform
-			AddTiledSpriteTextureToObject(lol, singleBlockTexture, blocksWide,blocksTall,textureBlocksWide,textureBlocksTall);
+			AddTiledSpriteTextureToObject(platform, singleBlockTexture, blocksWide,blocksTall,textureBlocksWide,textureBlocksTall);
 
 			//weg go to where we're supposed to be
-			lol.Position = new Vector2(gridPosX * blockSize, gridPosY * blockSize);
-			lol.tag = "platform";
-			lol.name = "platform";
-			return lol;
+			platform.Position = new Vector2(gridPosX * blockSize, gridPosY * blockSize);
+			platform.tag = "platform";
+			platform.name = "platform";
+			return platform;
 		}
 
 		/// <summary>
@@ -58,12 +58,12 @@ namespace Tuffy
 				for (int q = 0; q < horzTiles; q++) {
 
 					float blockSize = VariablesToFiddleWith.blockSize;
-					MIVEFENSpriteTile thing = ResourceManager.GetSprite (singleBlockPlatformTexture, 1, 1, false);
-					thing.Quad.S = new Vector2 (blockSize * textureBlocksWide, blockSize * textureBlocksTall);
+					MIVEFENSpriteTile sprite = ResourceManager.GetSprite (singleBlockPlatformTexture, 1, 1, false);
+					sprite.Quad.S = new Vector2 (blockSize * textureBlocksWide, blockSize * textureBlocksTall);
 					// Tiles step by the texture size, so a texture larger than one block tiles
 					// without overlap.
-					thing.Position = new Vector2 (q * blockSize * textureBlocksWide, i * blockSize * textureBlocksTall);
-					go.AddChild (thing);
+					sprite.Position = new Vector2 (q * blockSize * textureBlocksWide, i * blockSize * textureBlocksTall);
+					go.AddChild (sprite);
 				}
 			}
 		}
@@ -71,13 +71,13 @@ namespace Tuffy
 		public static GameObject MakePlatform(float posX, float posY, float boxLeft, float boxRight, float boxBottom, float boxTop, string platformTexture, string name, bool wallJumpable, float friction, bool usesLevelTileset)
 		{
 
-			MIVEFENSpriteTile thing = ResourceManager.GetSprite(platformTexture,1,1, false);
+			MIVEFENSpriteTile sprite = ResourceManager.GetSprite(platformTexture,1,1, false);
 
 			//INIT GENERAL-Y STUFF
-			GameObject lol = new GameObject();
-			lol.Visible = false;
-			Collider coll = lol.AddComponent<Collider>();
-			LevelBlock levelBlock = lol.AddComponent<LevelBlock>();
+			GameObject platform = new GameObject();
+			platform.Visible = false;
+			Collider coll = platform.AddComponent<Collider>();
+			LevelBlock levelBlock = platform.AddComponent<LevelBlock>();
 			levelBlock.textureName = platformTexture;
 			levelBlock.usesLevelTileset = usesLevelTileset;
 			levelBlock.FrictionCoefficient = friction;
@@ -85,29 +85,29 @@ namespace Tuffy
 			coll.SetBoundingRectangle(new TuffRect(boxLeft, boxRight, boxBottom, boxTop)); //set boundingbox size
 
 			//position inside structure
-			thing.Pivot = new Vector2(0,0);
-			thing.Quad.S = new Vector2(boxRight - boxLeft, boxTop - boxBottom);
-			thing.Position = new Vector2( boxLeft, boxBottom );
+			sprite.Pivot = new Vector2(0,0);
+			sprite.Quad.S = new Vector2(boxRight - boxLeft, boxTop - boxBottom);
+			sprite.Position = new Vector2( boxLeft, boxBottom );
 
-			lol.AddChild(thing);
+			platform.AddChild(sprite);
 
 			//weg go to where we're supposed to be
-			lol.Position = new Vector2(posX, posY);
-			lol.tag = "platform";
-			lol.name = name;
-			return lol;
+			platform.Position = new Vector2(posX, posY);
+			platform.tag = "platform";
+			platform.name = name;
+			return platform;
 		}
 
 		public static GameObject MakeSpring(float posX, float posY, float boxLeft, float boxRight, float boxBottom, float boxTop, string platformTexture, string name, bool wallJumpable, float friction, bool usesLevelTileset)
 		{
 
 			// Spring sheet has 4 columns in one row.
-			MIVEFENSpriteTile thing = ResourceManager.GetSprite(platformTexture, 4,1, false);
+			MIVEFENSpriteTile sprite = ResourceManager.GetSprite(platformTexture, 4,1, false);
 
 			//INIT GENERAL-Y STUFF
-			GameObject lol = new GameObject();
-			Collider coll = lol.AddComponent<Collider>();
-			LevelBlock levelBlock = lol.AddComponent<LevelBlock>();
+			GameObject platform = new GameObject();
+			Collider coll = platform.AddComponent<Collider>();
+			LevelBlock levelBlock = platform.AddComponent<LevelBlock>();
 			levelBlock.textureName = platformTexture;
 			levelBlock.usesLevelTileset = usesLevelTileset;
 			levelBlock.FrictionCoefficient = friction;
@@ -115,56 +115,55 @@ namespace Tuffy
 			coll.SetBoundingRectangle(new TuffRect(boxLeft, boxRight, boxBottom, boxTop)); //set boundingbox size
 
 			//position inside structure
-			thing.Pivot = new Vector2(0,0);
+			sprite.Pivot = new Vector2(0,0);
 			// Sprite is twice the box height, so the art reaches above the collider.
-			thing.Quad.S = new Vector2(boxRight - boxLeft, (boxTop - boxBottom)*2);
-			thing.Position = new Vector2( boxLeft, boxBottom );
+			sprite.Quad.S = new Vector2(boxRight - boxLeft, (boxTop - boxBottom)*2);
+			sprite.Position = new Vector2( boxLeft, boxBottom );
 
-			lol.AddChild(thing);
+			platform.AddChild(sprite);
 
 			//weg go to where we're supposed to be
-			lol.Position = new Vector2(posX, posY);
-			lol.tag = "platform";
-			lol.name = name;
-			return lol;
+			platform.Position = new Vector2(posX, posY);
+			platform.tag = "platform";
+			platform.name = name;
+			return platform;
 		}
 
 		public static GameObject MakeSlopedPlatform(Vector2 position, Vector2 pointOne, Vector2 pointTwo, string platformTexture, bool usesLevelTileset, string name, float friction)
 		{
-			MIVEFENSpriteTile thing = ResourceManager.GetSprite(platformTexture, 1, 1, false);
+			MIVEFENSpriteTile sprite = ResourceManager.GetSprite(platformTexture, 1, 1, false);
 
-			GameObject lol = new GameObject();
-			lol.Visible = false;
+			GameObject platform = new GameObject();
+			platform.Visible = false;
 			// Dimensions come from the Collider found on the object after the slope collider and
 			// its points are set, so the sprite size follows those points.
-			SlopeCollider collider = lol.AddComponent<SlopeCollider>();
-			SlopeLevelBlock levelBlock = lol.AddComponent<SlopeLevelBlock>();
+			SlopeCollider collider = platform.AddComponent<SlopeCollider>();
+			SlopeLevelBlock levelBlock = platform.AddComponent<SlopeLevelBlock>();
 			collider.PointOne = pointOne;
 			collider.PointTwo = pointTwo;
-			Collider basicCollider = lol.GetComponent<Collider>();
-			LevelBlock basicLevelBlock = levelBlock;
-			basicLevelBlock.FrictionCoefficient = friction;
-			basicLevelBlock.textureName = platformTexture;
-			basicLevelBlock.usesLevelTileset = usesLevelTileset;
-			basicLevelBlock.WallJumpable = false;
-			thing.Quad.S = new Vector2(basicCollider.Width(), basicCollider.Height());
+			Collider basicCollider = platform.GetComponent<Collider>();
+			levelBlock.FrictionCoefficient = friction;
+			levelBlock.textureName = platformTexture;
+			levelBlock.usesLevelTileset = usesLevelTileset;
+			levelBlock.WallJumpable = false;
+			sprite.Quad.S = new Vector2(basicCollider.Width(), basicCollider.Height());
 
 
-			lol.AddChild(thing);
+			platform.AddChild(sprite);
 
 			//weg go to where we're supposed to be
-			lol.Position = position;
-			lol.tag = "slope";
-			lol.name = name;
-			return lol;
+			platform.Position = position;
+			platform.tag = "slope";
+			platform.name = name;
+			return platform;
 		}
 		public static GameObject MakeGoalPlatform(Vector2 position, Vector2 size)
 		{
-			MIVEFENSpriteTile thing = ResourceManager.GetSprite("goal.png",1,1, false);
+			MIVEFENSpriteTile sprite = ResourceManager.GetSprite("goal.png",1,1, false);
 
-			GameObject lol = new GameObject();
-			Collider coll = lol.AddComponent<Collider>();
-			GoalBlock levelBlock = lol.AddComponent<GoalBlock>();
+			GameObject platform = new GameObject();
+			Collider coll = platform.AddComponent<Collider>();
+			GoalBlock levelBlock = platform.AddComponent<GoalBlock>();
 			levelBlock.FrictionCoefficient = 0;
 			levelBlock.WallJumpable = false;
 			// Box is centered horizontally on the position and rises from it: size 40 by 20 gives
@@ -172,77 +171,77 @@ namespace Tuffy
 			coll.SetBoundingRectangle(new TuffRect(-size.X/2, size.X/2, 0, size.Y)); //set boundingbox size
 
 			//position inside structure
-			thing.Quad.S = new Vector2(size.X, size.Y);
-			thing.Position = new Vector2( -size.X/2, 0 );
+			sprite.Quad.S = new Vector2(size.X, size.Y);
+			sprite.Position = new Vector2( -size.X/2, 0 );
 
-			lol.AddChild(thing);
+			platform.AddChild(sprite);
 
 			//weg go to where we're supposed to be
-			lol.Position = new Vector2(position.X, position.Y);
-			lol.tag = "goal";
-			lol.name = "goal";
-			return lol;
+			platform.Position = new Vector2(position.X, position.Y);
+			platform.tag = "goal";
+			platform.name = "goal";
+			return platform;
 		}
 
 		public static GameObject MakeSkateboard(Vector2 position, Vector2 size, string platformTexture, string name, bool wallJumpable)
 		{
 			
-			GameObject level = new GameObject();
-			level.Visible = false;
-			level.Position = position;
-			MIVEFENSpriteTile thing = ResourceManager.GetSprite(platformTexture,1,1,false);
-			thing.Quad.S = size;
+			GameObject board = new GameObject();
+			board.Visible = false;
+			board.Position = position;
+			MIVEFENSpriteTile sprite = ResourceManager.GetSprite(platformTexture,1,1,false);
+			sprite.Quad.S = size;
 
-			level.AddChild(thing);
+			board.AddChild(sprite);
 
-			Skateboard skateboard = level.AddComponent<Skateboard>();
+			Skateboard skateboard = board.AddComponent<Skateboard>();
 			skateboard.SetSize(size);
-			skateboard.Sprite = thing;
+			skateboard.Sprite = sprite;
 			skateboard.SetXVel(0);
-			level.tag = "skateboard";
-			level.name = name;
+			board.tag = "skateboard";
+			board.name = name;
 
 			//add level block for wall jumping and feedback
-			LevelBlock levelBlock = level.AddComponent<LevelBlock>();
+			LevelBlock levelBlock = board.AddComponent<LevelBlock>();
 			levelBlock.WallJumpable = wallJumpable;
 
 			// Sprite is shifted left by half its width to center it on the object's position,
 			// matching the centered layout.
-			thing.Position = new Vector2(-size.X/2, 0);
+			sprite.Position = new Vector2(-size.X/2, 0);
 
-			thing.Pivot = new Vector2(size.X/2, size.Y/2);
+			sprite.Pivot = new Vector2(size.X/2, size.Y/2);
 
-			return level;
+			return board;
 		}
 
 		public static GameObject MakeMovingPlatform(Vector2 pointOne, Vector2 pointTwo, Vector2 size, float speed, string platformTexture)
 		{
-			GameObject skateboard = new GameObject();
+			GameObject movingPlatform = new GameObject();
 
-			MIVEFENSpriteTile thing = ResourceManager.GetSprite("movingblock.png",1,1, false);
-			thing.Quad.S = new Vector2(size.X, size.Y);
+			MIVEFENSpriteTile sprite = ResourceManager.GetSprite("movingblock.png",1,1, false);
+			sprite.Quad.S = new Vector2(size.X, size.Y);
 
-			skateboard.AddChild(thing);
+			movingPlatform.AddChild(sprite);
 
-			MovingBlock movingComponent = skateboard.AddComponent<MovingBlock>();
+			MovingBlock movingComponent = movingPlatform.AddComponent<MovingBlock>();
 			movingComponent.SetSize(size);
-			movingComponent.Sprite = thing;
-			// Last argument is passed as 0; the platform texture is stored on the level block,
+			movingComponent.Sprite = sprite;
+			// The platform starts at pointOne; the platform texture is stored on the level block,
 			// while the sprite always uses the moving block image.
 			movingComponent.SetTheStuff(pointOne, pointTwo, speed, 0);
-			skateboard.tag = "moving";
-			skateboard.name = "moving";
+			movingPlatform.tag = "moving";
+			movingPlatform.name = "moving";
 
-			LevelBlock levelBlock = skateboard.AddComponent<LevelBlock>();
+			LevelBlock levelBlock = movingPlatform.AddComponent<LevelBlock>();
 			levelBlock.textureName = platformTexture;
 			levelBlock.usesLevelTileset = false;
 			levelBlock.WallJumpable = false;
 
-			thing.Position = new Vector2(-size.X/2, 0);
+			sprite.Position = new Vector2(-size.X/2, 0);
 
-			thing.Pivot = new Vector2(size.X/2, size.Y/2);
+			sprite.Pivot = new Vector2(size.X/2, size.Y/2);
 
-			return skateboard;
+			return movingPlatform;
 
 
 		}

@@ -67,14 +67,14 @@ namespace Tuffy
 		/// pointOne, so the result is only along the slope when pointOne is the left point.
 		/// </summary>
 		public Vector2 PointOnSlope(float x){
-			float slope = pointOne.X - pointTwo.X;
-			float smallerX = pointOne.X + gameObject.Position.X;
-			float smallerY = gameObject.Position.Y;
+			float run = pointOne.X - pointTwo.X;
+			float startX = pointOne.X + gameObject.Position.X;
+			float offsetY = gameObject.Position.Y;
 			
 			// Fraction across the slope: with points 0 and 96 apart in X, x at 48 past the start
 			// gives 0.5.
-			float adjustedDenominator = (x - smallerX) / Math.Abs (slope);
-			float yValue = Sce.PlayStation.HighLevel.GameEngine2D.Base.Math.Lerp(pointOne.Y, pointTwo.Y, adjustedDenominator) + smallerY;
+			float fraction = (x - startX) / Math.Abs (run);
+			float yValue = Sce.PlayStation.HighLevel.GameEngine2D.Base.Math.Lerp(pointOne.Y, pointTwo.Y, fraction) + offsetY;
 			return new Vector2(x, yValue);
 		}
 		

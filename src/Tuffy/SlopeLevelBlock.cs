@@ -68,7 +68,7 @@ namespace Tuffy
 		/// 0.785.
 		/// </summary>
 		public float SlopeDegree(){
-			return (float)System.Math.Atan((double)TuffMath.Abs(SlopeSlope()));
+			return (float)System.Math.Atan(TuffMath.Abs(SlopeSlope()));
 		}
 		
 		/// <summary>
@@ -76,8 +76,7 @@ namespace Tuffy
 		/// ratio of 2 gives 100.
 		/// </summary>
 		public float YVelocityFromVelocity(Vector2 velocity){
-			float slope = SlopeSlope();
-			return velocity.X / slope;
+			return velocity.X / SlopeSlope();
 			
 		}
 		

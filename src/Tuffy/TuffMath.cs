@@ -72,8 +72,8 @@ namespace Tuffy
         {
             Vector2 diff = two - one; 
             return Rad2Deg((float)Math.Atan2(
-                (double)diff.Y,
-                (double)diff.X
+                diff.Y,
+                diff.X
                 ));
         }
 
@@ -123,8 +123,7 @@ namespace Tuffy
 
         public static bool RayGoesClockwiseAroundPoint(Vector2 centerPoint, Vector2 p1, Vector2 p2)
         {
-            float theThing = Clockwiseness(centerPoint, p1, p2);
-            return theThing > 0;
+            return Clockwiseness(centerPoint, p1, p2) > 0;
         }
         /// <summary>
         /// Two-dimensional cross product of p2 and p1 taken about the center; positive means the
@@ -140,23 +139,23 @@ namespace Tuffy
         /// </summary>
         public static float Min(params float[] nums)
         {
-            float lol = float.PositiveInfinity;
+            float min = float.PositiveInfinity;
 
             for (int i = 0; i < nums.Length; i++)
             {
-                lol = Math.Min(lol, nums[i]);
+                min = Math.Min(min, nums[i]);
             }
-            return lol;
+            return min;
         }
         public static float Max(params float[] nums)
         {
-            float lol = float.NegativeInfinity;
+            float max = float.NegativeInfinity;
 
             for (int i = 0; i < nums.Length; i++)
             {
-                lol = Math.Max(lol, nums[i]);
+                max = Math.Max(max, nums[i]);
             }
-            return lol;
+            return max;
         }
 
         public static float Abs(float num)

@@ -21,14 +21,14 @@ namespace Tuffy
 		/// </summary>
 		public Vector2 WorldPosition()
 		{
-			Vector2 newReturn = Position;
+			Vector2 worldPosition = Position;
 			Node currNode = Parent;
 			while(currNode != null)
 			{
-				newReturn = newReturn + currNode.Position;
+				worldPosition = worldPosition + currNode.Position;
 				currNode = currNode.Parent;
 			}
-			return newReturn;
+			return worldPosition;
 		}
 		
 	}

@@ -65,8 +65,8 @@ namespace Tuffy
 		{
 			// Rectangles that share only an edge count as intersecting, since only strict
 			// separation returns false.
-			bool result = left > another.right || another.left > right || bottom > another.top || another.bottom > top;
-			return !result;
+			bool separated = left > another.right || another.left > right || bottom > another.top || another.bottom > top;
+			return !separated;
 		}
 		
 		public bool PointIsInside(float x, float y)
