@@ -26,10 +26,10 @@ namespace Tuffy
         /// Main box bounds relative to the position, given as left, right, bottom, top. That makes
         /// it 53.33 wide, from 4 to 53.33 high.
         /// </summary>
-        protected float playerColL = -26.666666f;
-        protected float playerColR = 26.666666f;
-        protected float playerColB = 4.0f;
-        protected float playerColT = 53.333332f;
+        protected float collisionL = -26.666666f;
+        protected float collisionR = 26.666666f;
+        protected float collisionB = 4.0f;
+        protected float collisionT = 53.333332f;
         
         public ZalvoDor.MIVEFENSpriteTile Sprite;
         protected Vector2 velocity;
@@ -88,36 +88,36 @@ namespace Tuffy
 
         protected void CollisionSet()
         {
-            collisionBox = new TuffRect(playerColL,playerColR,playerColB,playerColT);
+            collisionBox = new TuffRect(collisionL,collisionR,collisionB,collisionT);
             collider = gameObject.AddComponent<Collider>();
             collider.SetBoundingRectangle(collisionBox);
 
             // Top and bottom sensors use the inner two thirds of the width, about ±17.78, and meet
             // at half height, 26.67.
-            topCollision = new TuffRect(playerColL*4/6,playerColR*4/6,playerColT/2,playerColT);
+            topCollision = new TuffRect(collisionL*4/6,collisionR*4/6,collisionT/2,collisionT);
             topCollider = gameObject.AddComponent<Collider>();
             topCollider.SetBoundingRectangle(topCollision);
 
-            bottomCollision = new TuffRect(playerColL*4/6,playerColR*4/6,playerColB,playerColT/2);
+            bottomCollision = new TuffRect(collisionL*4/6,collisionR*4/6,collisionB,collisionT/2);
             botCollider = gameObject.AddComponent<Collider>();
             botCollider.SetBoundingRectangle(bottomCollision);
 
             // Wall sensors are 20 wide and centred on each side edge, from 26.67 to 35.56 high.
             // The left one spans -36.67 to -16.67.
-            leftCollision = new TuffRect(playerColL-10,playerColL+10,playerColT/2,playerColT*2/3);
+            leftCollision = new TuffRect(collisionL-10,collisionL+10,collisionT/2,collisionT*2/3);
             leftCollider = gameObject.AddComponent<Collider>();
             leftCollider.SetBoundingRectangle(leftCollision);
 
-            rightCollision = new TuffRect(playerColR-10,playerColR+10,playerColT/2,playerColT*2/3);
+            rightCollision = new TuffRect(collisionR-10,collisionR+10,collisionT/2,collisionT*2/3);
             rightCollider = gameObject.AddComponent<Collider>();
             rightCollider.SetBoundingRectangle(rightCollision);
 
             // Ledge probes sit just outside each lower corner, 10 wide and from -6 to 4 high.
-            bottomLeftCollision = new TuffRect(playerColL-10,playerColL, playerColB-10,playerColB);
+            bottomLeftCollision = new TuffRect(collisionL-10,collisionL, collisionB-10,collisionB);
             botLeftCollider = gameObject.AddComponent<Collider>();
             botLeftCollider.SetBoundingRectangle(bottomLeftCollision);
 
-            bottomRightCollision = new TuffRect(playerColR,playerColR+10,playerColB-10,playerColB);
+            bottomRightCollision = new TuffRect(collisionR,collisionR+10,collisionB-10,collisionB);
             botRightCollider = gameObject.AddComponent<Collider>();
             botRightCollider.SetBoundingRectangle(bottomRightCollision);
         }
@@ -171,7 +171,7 @@ namespace Tuffy
                     // There is no translate while dead, so the body stays where it crumbled for 2
                     // seconds.
                     stateTime += t;
-                    if (stateTime > 2.0f)
+                    if (stateTime > VariablesToFiddleWith.enemyRespawnTime)
                     {
                         enemyState = EnemyStates.regular;
                         Sprite.PlayAnimation("walk",-1);
@@ -251,11 +251,11 @@ namespace Tuffy
             if (block.sticker)
                 return false;
             //calculate where the following variables would place the player if they had to be out of the object
-            var yUpPos = new Vector2(Single.PositiveInfinity, Single.PositiveInfinity);
-            Vector2 yUpPossy;
+            var infinityVector = new Vector2(Single.PositiveInfinity, Single.PositiveInfinity);
+            Vector2 result;
             Vector2 leftPossy, rightPossy, upPossy, downPossy;
             // Unused candidates stay infinite, so they never win the comparison below.
-            yUpPossy=yUpPos; rightPossy=yUpPos; leftPossy=yUpPos; upPossy=yUpPos; downPossy=yUpPos;
+            result=infinityVector; rightPossy=infinityVector; leftPossy=infinityVector; upPossy=infinityVector; downPossy=infinityVector;
             //moving Right
             if (col.Overlaps(rightCollider) && velocity.X > 0)
             {
@@ -304,28 +304,28 @@ namespace Tuffy
                 //if it is a possible move and the shortest positon, move the player there
                 if (leftDist == smallest)
                 {
-                    yUpPossy = rightPossy;
+                    result = rightPossy;
                 }
                 else if (rightDist == smallest)
                 {
-                    yUpPossy = leftPossy;
+                    result = leftPossy;
                 }
                 else if (upDist == smallest)
                 {
-                    yUpPossy = downPossy;
+                    result = downPossy;
                     velocity.Y = 0;
                 }
                 else if (downDist == smallest)
                 {
-                    // The -4 matches playerColB, so the collider bottom rests on the block top. A
+                    // The -4 matches collisionB, so the collider bottom rests on the block top. A
                     // block at y 100 and 64 high puts the enemy at 160.
-                    yUpPossy = upPossy;
+                    result = upPossy;
                     onGround = true;
                     velocity.Y = 0.0f;
                 }
-                if (!yUpPossy.IsInfinity())
+                if (!result.IsInfinity())
                 {
-                    gameObject.Position = yUpPossy; //moves the player
+                    gameObject.Position = result; //moves the player
                     return true; //collision was sucessfully dodged via movement
                 }
                 //otherwise lose

@@ -43,13 +43,13 @@ namespace Tuffy
 			sprite.AddAnimation("walk", new int[]{14, 15, 16, 17}, 16f);
 			// Crumble plays frames 7 to 13, holds frame 0, then runs 1 to 6 and holds 6, at 10
 			// frames a second.
-			int[] baseNeg1 = {7, 8, 9, 10, 11, 12, 13, 0, 0, 0, 0, 0, 
+			int[] crumbleFrames = {7, 8, 9, 10, 11, 12, 13, 0, 0, 0, 0, 0, 
 				0, 0, 1, 2, 3, 4, 5, 6, 6, 6, 6};
-			sprite.AddAnimation("crumble", baseNeg1, 10f);
+			sprite.AddAnimation("crumble", crumbleFrames, 10f);
             sprite.AddAnimation("dead", new int[]{ 0 }, 10);
-			int[] baseNeg2 = {0, 1, 2, 3, 4, 5, 6, 6, 6, 6, 
+			int[] assembleFrames = {0, 1, 2, 3, 4, 5, 6, 6, 6, 6, 
 							  6, 6, 6, 6, 6, 6, 6, 6, 6};
-			sprite.AddAnimation("assemble", baseNeg2, 10f);
+			sprite.AddAnimation("assemble", assembleFrames, 10f);
 
             return enemy;
         }

@@ -21,7 +21,7 @@ namespace Tuffy
 		
 		private float vel;
 		
-		private float xPos;
+		private float spawnX;
 		
 		public bool VerticalFlyer
 		{
@@ -55,7 +55,7 @@ namespace Tuffy
 			base.Init (go);
 			
 			// Spawn X is kept so a vertical flyer can face the player relative to its column.
-			xPos = go.Position.X;
+			spawnX = go.Position.X;
 		}
 		
 		public override void Update(float t)
@@ -98,7 +98,7 @@ namespace Tuffy
 				gameObject.Translate(velocity * t);
 				
 				// Distance is measured from the start point: 0 is the start and flightDistance *
-				// blockSize is the far end, e.g. 3 blocks at 64 units gives 192.
+				// blockSize is the far end, e.g. 3 blocks at 48 units gives 144.
 				currentFlightDistance += vel * t;
 				
 				CheckHit(t);
@@ -124,7 +124,7 @@ namespace Tuffy
 				else
 				{
 					// A vertical flyer has no horizontal motion, so it faces the player instead.
-					if (xPos > TuffLevel.Instance.Tuffy.GetPosition.X)
+					if (spawnX > TuffLevel.Instance.Tuffy.GetPosition.X)
 					{
 						Sprite.FlipU = false;
 					}

@@ -25,10 +25,10 @@ namespace Tuffy
 		/// Collision box is centred on X and runs from the base up to the full height.
 		/// </summary>
 		public void SetSize(Vector2 size) {
-			playerColL = -size.X / 2f;
-			playerColR = size.X / 2f;
-			playerColT = size.Y;
-			playerColB = 0;
+			collisionL = -size.X / 2f;
+			collisionR = size.X / 2f;
+			collisionT = size.Y;
+			collisionB = 0;
 			CollisionSet();
 		}
 		

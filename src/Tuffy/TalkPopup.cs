@@ -68,7 +68,7 @@ namespace Tuffy
 			
 			if(this.messages.Count > 0)
 	 		{
-				talk.GetText.Text = messages.Dequeue().ToString();
+				talk.MessageLabel.Text = messages.Dequeue().ToString();
 			}
 			else
 			{

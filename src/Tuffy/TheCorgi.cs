@@ -303,21 +303,19 @@ namespace Tuffy
         public string FormatTimeHours(float seconds)
         {
             TimeSpan t = TimeSpan.FromSeconds( seconds );
-            string answer = string.Format("{0:D3}:{1:D2}:{2:D2}", 
+            return string.Format("{0:D3}:{1:D2}:{2:D2}", 
                             t.Hours, 
                             t.Minutes, 
                             t.Seconds);
-            return answer;
         }
 
         public string FormatTimeHoursSingleDigit(float seconds)
         {
             TimeSpan t = TimeSpan.FromSeconds( seconds );
-            string answer = string.Format("{0:D1}:{1:D2}:{2:D2}", 
+            return string.Format("{0:D1}:{1:D2}:{2:D2}", 
                             t.Hours, 
                             t.Minutes, 
                             t.Seconds);
-            return answer;
         }
 
         /// <summary>
@@ -333,10 +331,9 @@ namespace Tuffy
 
             TimeSpan t = TimeSpan.FromSeconds( seconds );
 
-            string answer = string.Format("{0:D2}:{1:D2}", 
+            return string.Format("{0:D2}:{1:D2}", 
                             t.Minutes, 
                             t.Seconds);
-            return answer;
         }
 
         private void Pause()
@@ -471,24 +468,23 @@ namespace Tuffy
                 MusicSystem.Instance.StopAll();
             }
             
-            TuffyUI.VictoryScene ending = new TuffyUI.VictoryScene();
-            ending.BonesText = "Bones collected: " + bonesCollected + " / 108";
-            ending.TimeText = "Clear time: " + FormatTimeMinutes(levelTimer);
+            TuffyUI.VictoryScene victoryScene = new TuffyUI.VictoryScene();
+            victoryScene.BonesText = "Bones collected: " + bonesCollected + " / 108";
+            victoryScene.TimeText = "Clear time: " + FormatTimeMinutes(levelTimer);
 
             if (bonesCollected == 108)
             {
-                ending.EpilogueVisible = false;
+                victoryScene.EpilogueVisible = false;
             }
 
-            UISystem.SetScene(ending);
+            UISystem.SetScene(victoryScene);
         }
 
         public override void Update(float t)
         {
             if (showingVictoryScreen && Input2.GamePad0.Start.Press)
             {
-                MainMenuScene nextScene = new MainMenuScene();
-                Director.Instance.ReplaceScene(nextScene);
+                Director.Instance.ReplaceScene(new MainMenuScene());
             }
 
             TuffyUI.GameOverlay overlay = TuffLevel.Instance.overlay;
@@ -514,7 +510,7 @@ namespace Tuffy
             }
 
             // Bad ending lol
-            if (atEnding == true)
+            if (atEnding)
             {
                 UpdateEnding(t);
                 return;
@@ -925,25 +921,25 @@ namespace Tuffy
             TuffLevel.Instance.staticGeometry.ColliderOverlaps(collider, ref intersections);
 
             LevelBlock lb;
-            Collectible c;
-            foreach (Collider i in intersections)
+            Collectible collectible;
+            foreach (Collider hit in intersections)
             {
-                lb = i.gameObject.GetComponent<LevelBlock>();
+                lb = hit.gameObject.GetComponent<LevelBlock>();
                 if (lb != null)
                 {
                     if (!lb.sticker)
                     {
-                        HandleCollisionWithPlatform(i, t);
+                        HandleCollisionWithPlatform(hit, t);
                     }
                 }
                 else
                 {
-                    c = i.gameObject.GetComponent<Collectible>();
-                    if (c != null)
+                    collectible = hit.gameObject.GetComponent<Collectible>();
+                    if (collectible != null)
                     {
-                        if (!c.Collected())
+                        if (!collectible.Collected())
                         {
-                            c.Collect();
+                            collectible.Collect();
                             bonesCollected++;
                             AudioManager.PlaySound(sfxBoneGet);
                             TuffLevel.Instance.UpdateBoneCounter(bonesCollected);
@@ -1074,7 +1070,7 @@ namespace Tuffy
             float rightDist = rightResult.DistanceSquared(lastPosition);
             float leftDist  = leftResult.DistanceSquared(lastPosition);
 
-            float minDist   = TuffMath.Min(new float[] { upDist, downDist, rightDist, leftDist });
+            float minDist   = TuffMath.Min(upDist, downDist, rightDist, leftDist);
 
             Vector2 result = new Vector2(float.PositiveInfinity, float.PositiveInfinity);
             if (!float.IsInfinity(minDist))
@@ -1167,7 +1163,7 @@ namespace Tuffy
             float rightDist = rightResult.DistanceSquared(lastPosition);
             float leftDist  = leftResult.DistanceSquared(lastPosition);
 
-            float minDist   = TuffMath.Min(new float[] { upDist, downDist, rightDist, leftDist });
+            float minDist   = TuffMath.Min(upDist, downDist, rightDist, leftDist);
 
             Vector2 result = infinityVector;
             // When every side result stayed infinite, no side passed its direction test, so
@@ -1346,12 +1342,7 @@ namespace Tuffy
                 pressed = true;
             }
 
-            if (pressed)
-            {
-                return true;
-            }
-
-            return false;
+            return pressed;
         }
 
         private bool JumpButtonPress()
@@ -1371,12 +1362,7 @@ namespace Tuffy
                 pressed = true;
             }
 
-            if (pressed)
-            {
-                return true;
-            }
-
-            return false;
+            return pressed;
         }
         private bool JumpButtonDown()
         {
@@ -1395,12 +1381,7 @@ namespace Tuffy
                 pressed = true;
             }
 
-            if (pressed)
-            {
-                return true;
-            }
-
-            return false;
+            return pressed;
         }
     }
 }

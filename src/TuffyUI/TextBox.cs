@@ -114,7 +114,7 @@ namespace TuffyUI
 		/// The setter replaces the field only; the new label is not added as a child, so it would
 		/// not be drawn.
 		/// </summary>
-		public Label GetText
+		public Label MessageLabel
 		{
 			get
 			{

@@ -264,8 +264,7 @@ namespace TuffyUI
             // not the UI scene stack.
             PlayButton.ButtonAction += (sender, e) =>
             {
-                Tuffy.MainMenuScene menu = new Tuffy.MainMenuScene();
-                Sce.PlayStation.HighLevel.GameEngine2D.Director.Instance.ReplaceScene(menu);
+                Sce.PlayStation.HighLevel.GameEngine2D.Director.Instance.ReplaceScene(new Tuffy.MainMenuScene());
             };
         }
     }
